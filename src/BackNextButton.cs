@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class BackNextButton : MonoBehaviour {
+	public MenuSceneController menuSceneController;
+	
+	void OnClick()
+	{
+		menuSceneController.Back();
+	}
+}
