@@ -136,7 +136,7 @@ public class CSFaceController : MonoBehaviour {
 		Vector3 scale = textureHolder.transform.localScale;
 		Vector3 defaultScaleStep = new Vector3(10f,10f,0f);
 
-		if(zoomDirection == ZoomDirection.In){
+		if(zoomDirection == ZoomDirection.ZoomIn){
 			scale += defaultScaleStep;
 		}
 		else{

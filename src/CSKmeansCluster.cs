@@ -42,8 +42,7 @@ public class CSKmeansCluster : MonoBehaviour
 		// Red is returned only when no cluster scanned below has any members.
 		Color32 returnColor = new Color32(255, 0, 0, 255);
 		
-		// colorCount is one less than the cluster count, so the last cluster is never considered
-		// here.
+		// Every cluster is considered; the most populated one wins.
 		for(int i=0; i < colorCount; ++i)
 		{
 			if(distribution[i] > mostPopulatedDistribution)
@@ -109,7 +108,7 @@ public class CSKmeansCluster : MonoBehaviour
 			distribution[c] = cluster.Value.Count;
 			c++;
 		}
-		colorCount = c -1;
+		colorCount = c;
 	}
 
 

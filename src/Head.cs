@@ -125,12 +125,12 @@ public class Head : TouchReceiver
 		GameObject tools = GameObject.Find ("AllTools");
 		// Each tool sits at its SalonTool index. The literal indices for the head assignments must
 		// match those enum values.
-		this.tools[(int)SalonTool.Base] = gameObject.AddComponent<ToolBase>();
+		this.tools[(int)SalonTool.NoTool] = gameObject.AddComponent<ToolBase>();
 		
 		this.tools[(int)SalonTool.Comb] = gameObject.AddComponent<ToolComb>();
 		this.tools[1].head = this;
 		
-		this.tools[(int)SalonTool.Dye] = gameObject.AddComponent<ToolPaint>();
+		this.tools[(int)SalonTool.Paint] = gameObject.AddComponent<ToolPaint>();
 		this.tools[2].head = this;
 	
 		this.tools[(int)SalonTool.Grow] = gameObject.AddComponent<ToolGrow>();
@@ -170,7 +170,7 @@ public class Head : TouchReceiver
 		this.tools[(int)SalonTool.Shampoo] = gameObject.AddComponent<ToolShampoo>();
 		this.tools[15].head = this;
 		
-		this.tools[(int)SalonTool.TShirtColor] = gameObject.AddComponent<ToolTShirtColor>();
+		this.tools[(int)SalonTool.TShirt] = gameObject.AddComponent<ToolTShirtColor>();
 		this.tools[16].head = this;
 		
 		GameObject handler = gameObject.transform.GetChild(0).gameObject;
@@ -283,13 +283,13 @@ public class Head : TouchReceiver
 	}
 	
 	/// <summary>
-	/// Photo mode and Base ignore hair input.
+	/// Photo mode and NoTool ignore hair input.
 	/// </summary>
 	bool IgnoreTool (){
 		if (SharedGameState.Instance.currentTool == SalonTool.Photo) {
 			return true;
 		}
-		if (SharedGameState.Instance.currentTool == SalonTool.Base) {
+		if (SharedGameState.Instance.currentTool == SalonTool.NoTool) {
 			return true;
 		}
 		return false;

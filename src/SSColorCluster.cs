@@ -97,7 +97,7 @@ public class SSColorCluster
 			distribution[i] = pair.Value.Count; 
 			i++;
 		}
-		colorCount = i - 1;
+		colorCount = i;
 	}
 	
 	

@@ -1,0 +1,37 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Plays a sprite sheet of columns by rows frames once, on its renderer's material.
+/// </summary>
+public class AnimateSpriteSheet : MonoBehaviour
+{
+	public int columns = 4;
+	public int rows = 4;
+	public float framesPerSecond = 30;
+	
+	public int currentFrame;
+	
+	public void Play()
+	{
+		StopAllCoroutines();
+		StartCoroutine(PlayFrames());
+	}
+	
+	IEnumerator PlayFrames()
+	{
+		Vector2 size = new Vector2(1f / columns, 1f / rows);
+		renderer.material.mainTextureScale = size;
+		float time = 0;
+		// Frames run from the top-left cell, left to right and row by row downwards.
+		for (currentFrame = 0; currentFrame < columns * rows; currentFrame = (int)(time * framesPerSecond))
+		{
+			int column = currentFrame % columns;
+			int row = currentFrame / columns;
+			renderer.material.mainTextureOffset = new Vector2(column * size.x, 1f - size.y * (row + 1));
+			yield return null;
+			time += Time.deltaTime;
+		}
+		currentFrame = columns * rows - 1;
+	}
+}
