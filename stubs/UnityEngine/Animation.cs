@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's legacy animation, audio and particles: clips with a length and
 // a wrap mode, sounds that last their clip's length, particle systems that last their duration.
-// Nothing moves a transform, makes a sound or draws a particle.
+// Nothing moves a transform, makes a sound or draws a particle: what plays is logged.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -114,6 +114,8 @@ namespace UnityEngine
 					}
 				}
 			}
+			if (!state.enabled)
+				Debug.Log(name + " plays " + animation);
 			state.enabled = true;
 			return true;
 		}
@@ -211,6 +213,8 @@ namespace UnityEngine
 		{
 			playing = clip != null;
 			startTime = Time.time;
+			if (playing)
+				Debug.Log(name + " sounds " + clip.name);
 		}
 
 		public void Stop() { playing = false; }
