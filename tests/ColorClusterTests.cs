@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class ColorClusterTests
+{
+	static readonly Color[] seeds = { Color.red, Color.green, Color.blue, Color.yellow, Color.white };
+
+	/// <summary>
+	/// 30 samples seeded at 0, 6, 12, 18 and 24; the white cluster, seeded last, holds the most.
+	/// </summary>
+	static Color[] LastClusterLargest()
+	{
+		List<Color> samples = new List<Color>();
+		for (int i = 0; i < 30; i++)
+			samples.Add(i % 6 == 0 ? seeds[i / 6] : (i < 6 || i >= 24 ? Color.white : seeds[i / 6]));
+		return samples.ToArray();
+	}
+
+	[Fact]
+	public void TheFaceScreensClusterChoosesTheLargestClusterEvenWhenItIsTheLast()
+	{
+		Engine.Reset();
+		CSKmeansCluster kmeans = new GameObject().AddComponent<CSKmeansCluster>();
+		Assert.Equal((Color32)Color.white, kmeans.processColors(LastClusterLargest()));
+	}
+
+	[Fact]
+	public void TheStartScreensClusterChoosesTheLargestClusterEvenWhenItIsTheLast()
+	{
+		Assert.Equal((Color32)Color.white, new SSColorCluster().processColors(LastClusterLargest()));
+	}
+
+	[Fact]
+	public void TheStartScreensClusterReturnsTheFirstPixelWithFewerThanTwoDistinctSeeds()
+	{
+		Color[] samples = new Color[10];
+		for (int i = 0; i < samples.Length; i++)
+			samples[i] = i % 2 == 0 ? Color.red : Color.blue;
+		Assert.Equal((Color32)Color.red, new SSColorCluster().processColors(samples));
+	}
+}

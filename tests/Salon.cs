@@ -1,0 +1,49 @@
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Runs the game as the example does: a fresh engine and shared state, a scene, input lines.
+/// </summary>
+public static class Salon
+{
+	public static string persistent;
+
+	public static void Start(string scene)
+	{
+		Engine.Reset();
+		Engine.logWriter = null;
+		typeof(SharedGameState).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		AndroidJava.TBNativeBinding.didShowMenu = false;
+		UnityEngine.Random.seed = 7;
+		persistent = Path.Combine(Path.GetTempPath(), "salon-" + System.Guid.NewGuid().ToString("N"));
+		Host.Setup(persistent);
+		Engine.LoadLevel(scene);
+	}
+
+	public static void Run(params string[] lines)
+	{
+		foreach (string line in lines)
+			Host.Execute(line);
+	}
+
+	public static T Find<T>() where T : Component
+	{
+		Object[] found = Object.FindObjectsOfType(typeof(T));
+		return found.Length > 0 ? (T)found[0] : null;
+	}
+
+	/// <summary>
+	/// The screen point of a world point, as a touch line's coordinates.
+	/// </summary>
+	public static string At(Vector3 world)
+	{
+		Vector3 p = Camera.main.WorldToScreenPoint(world);
+		return p.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + p.y.ToString(System.Globalization.CultureInfo.InvariantCulture);
+	}
+
+	public static bool Logged(string line) { return Engine.log.Contains(line); }
+}
