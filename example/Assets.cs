@@ -142,6 +142,8 @@ public static class Assets
 	{
 		GameObject placer = Make.Object(tag, parent, position);
 		placer.tag = tag;
+		// A strand grows along its placer's up, turned here to hang down.
+		placer.transform.localRotation = Quaternion.Euler(0, 0, 180);
 		placer.transform.localScale = new Vector3(0.06f, 1, 1);
 	}
 }

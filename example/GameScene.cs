@@ -50,7 +50,7 @@ public static class GameScene
 		Make.Box(saveButton, new Vector3(0.2f, 0.2f, 0.1f));
 
 		foreach (SalonTool tool in System.Enum.GetValues(typeof(SalonTool)))
-			if (tool != SalonTool.Comb)
+			if (tool != SalonTool.Comb && tool != SalonTool.Paint)
 				Make.Widget<GSToolButton>(tool + "Button", gui, new Vector3(0, -0.9f, 0)).hairTool = tool;
 		Make.Widget<GSCombButton>("CombButton", gui, new Vector3(0, -0.9f, 0));
 		GSPaintButton paint = Make.Widget<GSPaintButton>("PaintButton", gui, new Vector3(0, -0.9f, 0));

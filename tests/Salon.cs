@@ -46,4 +46,39 @@ public static class Salon
 	}
 
 	public static bool Logged(string line) { return Engine.log.Contains(line); }
+
+	/// <summary>
+	/// The salon, three seconds in: the head has entered, idles and takes touches.
+	/// </summary>
+	public static void Enter()
+	{
+		Start("GameScene");
+		Run("wait 3");
+	}
+
+	public static HairImplementation Strand(int index) { return (HairImplementation)Find<Head>().hairs[index]; }
+
+	/// <summary>
+	/// Where vertex lies, in the world, on the strand.
+	/// </summary>
+	public static Vector3 Point(int strand, int vertex)
+	{
+		HairImplementation hair = Strand(strand);
+		return hair.transform.TransformPoint(hair.head.vertices[hair.offset + vertex]);
+	}
+
+	/// <summary>
+	/// A finger down at from, moved to to in five steps, held, and lifted.
+	/// </summary>
+	public static void Stroke(Vector3 from, Vector3 to, float hold)
+	{
+		Run("touch down " + At(from));
+		for (int i = 1; i <= 5; i++)
+			Run("touch move " + At(Vector3.Lerp(from, to, i / 5f)));
+		if (hold > 0)
+			Run("wait " + hold.ToString(System.Globalization.CultureInfo.InvariantCulture));
+		Run("touch up " + At(to));
+	}
+
+	public static void Click(string button) { Run("send " + button + " OnClick"); }
 }
