@@ -81,4 +81,22 @@ public static class Salon
 	}
 
 	public static void Click(string button) { Run("send " + button + " OnClick"); }
+
+	/// <summary>
+	/// A quick flick along the table, toward the group on the left or on the right.
+	/// </summary>
+	public static void Flick(float dx)
+	{
+		Vector3 from = new Vector3(Camera.main.transform.position.x, 0.4f, 0);
+		Run("touch down " + At(from), "touch move " + At(from + Vector3.right * dx), "touch up " + At(from + Vector3.right * dx), "wait 1.5");
+	}
+
+	/// <summary>
+	/// A tap on a tool button of the table, found by name.
+	/// </summary>
+	public static void Tap(string name)
+	{
+		Vector3 p = GameObject.Find(name).transform.position;
+		Run("touch down " + At(p), "touch up " + At(p));
+	}
 }
