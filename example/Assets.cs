@@ -81,7 +81,7 @@ public static class Assets
 	}
 
 	/// <summary>
-	/// A head: the rig with its bones and clips, the meshes, the colliders the accessories land on,
+	/// A head, its face toward +z: the rig with its bones and clips, the meshes, the colliders the accessories land on,
 	/// and the hair placers (8 front, 4 back, 2 mustache).
 	/// </summary>
 	static GameObject Head(string name)
@@ -91,25 +91,25 @@ public static class Assets
 		GameObject spine = Make.Object("spine", rig, new Vector3(0, 0.6f, 0));
 		GameObject neck = Make.Object("neck", spine, new Vector3(0, 0.35f, 0));
 		GameObject face = Make.Object("face", neck, new Vector3(0, 0.5f, 0));
-		Make.Object("l_eye_iris", face, new Vector3(-0.12f, 0.05f, -0.3f));
-		Make.Object("r_eye_iris", face, new Vector3(0.12f, 0.05f, -0.3f));
+		Make.Object("l_eye_iris", face, new Vector3(-0.12f, 0.05f, 0.3f));
+		Make.Object("r_eye_iris", face, new Vector3(0.12f, 0.05f, 0.3f));
 
 		SS2Head info = head.AddComponent<SS2Head>();
 		info.faceAnimation = Make.Clips(rig, 1, faceClips);
-		info.leftEye = Make.Object("l_eye", face, new Vector3(-0.12f, 0.05f, -0.28f));
-		info.rightEye = Make.Object("r_eye", face, new Vector3(0.12f, 0.05f, -0.28f));
-		info.mouth = Make.Object("mouth", face, new Vector3(0, -0.2f, -0.28f));
+		info.leftEye = Make.Object("l_eye", face, new Vector3(-0.12f, 0.05f, 0.28f));
+		info.rightEye = Make.Object("r_eye", face, new Vector3(0.12f, 0.05f, 0.28f));
+		info.mouth = Make.Object("mouth", face, new Vector3(0, -0.2f, 0.28f));
 
-		info.headMesh = Make.Object("HeadMesh", head, new Vector3(0, 1.45f, -0.2f));
+		info.headMesh = Make.Object("HeadMesh", head, new Vector3(0, 1.45f, 0.2f));
 		SkinnedMeshRenderer skin = info.headMesh.AddComponent<SkinnedMeshRenderer>();
 		skin.sharedMesh = Make.Grid(5, 5, 0.8f, 1.1f);
 		skin.sharedMaterial = Make.Material("Skin", Color.white, null);
-		info.mouthMesh = Make.Plane("MouthMesh", head, new Vector3(0, 1.25f, -0.3f));
-		info.armsMesh = Make.Plane("ArmsMesh", head, new Vector3(0, 0.4f, -0.2f));
+		info.mouthMesh = Make.Plane("MouthMesh", head, new Vector3(0, 1.25f, 0.3f));
+		info.armsMesh = Make.Plane("ArmsMesh", head, new Vector3(0, 0.4f, 0.2f));
 
-		info.faceCollider = Make.Capsule(Make.Object("FaceCollider", head, new Vector3(0, 1.4f, -0.1f)), 0.28f, 0.7f);
+		info.faceCollider = Make.Capsule(Make.Object("FaceCollider", head, new Vector3(0, 1.4f, 0.1f)), 0.28f, 0.7f);
 		info.headCollider = Make.Capsule(Make.Object("HeadCollider", head, new Vector3(0, 1.6f, 0)), 0.42f, 0.9f);
-		info.neckCollider = Make.Box(Make.Object("NeckCollider", head, new Vector3(0, 1.0f, -0.05f)), new Vector3(0.3f, 0.2f, 0.3f));
+		info.neckCollider = Make.Box(Make.Object("NeckCollider", head, new Vector3(0, 1.0f, 0.05f)), new Vector3(0.3f, 0.2f, 0.3f));
 		info.bodyCollider = Make.Capsule(Make.Object("BodyCollider", head, new Vector3(0, 0.45f, 0)), 0.45f, 1.0f);
 		info.bodyCollider.direction = 0;
 
@@ -117,13 +117,14 @@ public static class Assets
 		hairHead.hairHolders = Make.Object("HairMesh", head);
 		hairHead.defaultHaircut = "Default";
 		hairHead.numberOfHaircuts = 3;
+		// Strands lie near z = 0, where touches and dropped accessories are measured.
 		GameObject hair = Make.Object("Hair", head);
 		for (int i = 0; i < 8; i++)
-			Placer(hair, "HairPlacerType1", new Vector3(-0.35f + i * 0.1f, 1.9f, -0.1f));
+			Placer(hair, "HairPlacerType1", new Vector3(-0.35f + i * 0.1f, 1.9f, 0.02f));
 		for (int i = 0; i < 4; i++)
-			Placer(hair, "BackHair", new Vector3(-0.45f + i * 0.3f, 1.85f, 0.2f));
-		Placer(hair, "Mustache", new Vector3(-0.06f, 1.22f, -0.32f));
-		Placer(hair, "Mustache", new Vector3(0.06f, 1.22f, -0.32f));
+			Placer(hair, "BackHair", new Vector3(-0.45f + i * 0.3f, 1.85f, -0.05f));
+		Placer(hair, "Mustache", new Vector3(-0.06f, 1.22f, 0.05f));
+		Placer(hair, "Mustache", new Vector3(0.06f, 1.22f, 0.05f));
 
 		CharacterAnimationSound sound = head.AddComponent<CharacterAnimationSound>();
 		List<CharacterAnimationInfo> infos = new List<CharacterAnimationInfo>();

@@ -8,13 +8,16 @@ using UnityEngine;
 public static class GameScene
 {
 	/// <summary>
-	/// Where each tool group sits along the table; the camera group starts over group 3.
+	/// Where each tool group sits along the table, the first on the screen's left; the camera group
+	/// starts over group 3.
 	/// </summary>
-	public static float GroupX(int group) { return (group - 3) * 3f; }
+	public static float GroupX(int group) { return (3 - group) * 3f; }
 
 	public static void Build()
 	{
+		// The camera looks at the head's face from +z, so the screen's right is the world's -x.
 		GameObject cameraGroup = Make.Object("CameraGroup", null);
+		cameraGroup.transform.localRotation = Quaternion.Euler(0, 180, 0);
 		GameObject mainCamera = Make.Object("MainCamera", cameraGroup, new Vector3(0, 1.2f, -5));
 		mainCamera.tag = "MainCamera";
 		Camera camera = mainCamera.AddComponent<Camera>();
@@ -64,7 +67,7 @@ public static class GameScene
 		objectPool.objectPrefabs = new GameObject[] { Assets.dropParticle, Assets.cutoff, Assets.shampooParticle };
 		objectPool.amountToBuffer = new int[] { 5, 10, 40 };
 
-		GameObject table = Make.Object("Table", null, new Vector3(-3, 0.4f, -1));
+		GameObject table = Make.Object("Table", null, new Vector3(3, 0.4f, 1));
 		BoxCollider tableCollider = Make.Box(table, new Vector3(20, 0.5f, 0.1f));
 		GameObject allTools = Make.Object("AllTools", null);
 		ColorWheel colorWheel = allTools.AddComponent<ColorWheel>();
@@ -79,10 +82,10 @@ public static class GameScene
 		accessoryGroup.accessoryBoxes = new GameObject[2];
 		for (int i = 0; i < 2; i++)
 		{
-			GameObject box = Make.Object("AccessoryBox" + i, groups[0], new Vector3(-0.6f + i * 1.2f, 0.45f, -1.1f));
+			GameObject box = Make.Object("AccessoryBox" + i, groups[0], new Vector3(0.6f - i * 1.2f, 0.45f, 1.1f));
 			ignore.Add(Make.Box(box, new Vector3(0.5f, 0.4f, 0.1f)));
 			AccessoryBox accessoryBox = box.AddComponent<AccessoryBox>();
-			accessoryBox.accessoryPrefabs = i == 0 ? new GameObject[] { Assets.accessories[0], Assets.accessories[2] } : new GameObject[] { Assets.accessories[1] };
+			accessoryBox.accessoryPrefabs = i == 0 ? new GameObject[] { Assets.accessories[0] } : new GameObject[] { Assets.accessories[1], Assets.accessories[2] };
 			accessoryBox.spawnNode = Make.Object("Spawn", box, new Vector3(0, 0.15f, 0));
 			accessoryGroup.accessoryBoxes[i] = box;
 		}
@@ -147,7 +150,7 @@ public static class GameScene
 			showerGroup.tools[i] = Button<ToolButton>(groups[4], showerTools[i] + "Tool", i, showerTools[i]).gameObject;
 		ShowerPieces(groups[4]);
 
-		GameObject selectionCircle = Make.Object("SelectionCircle", null, new Vector3(0, 0.4f, -1.2f));
+		GameObject selectionCircle = Make.Object("SelectionCircle", null, new Vector3(0, 0.4f, 1.2f));
 		ToolsTable toolsTable = table.AddComponent<ToolsTable>();
 		toolsTable.tableCollider = tableCollider;
 		toolsTable.cameraGroup = cameraGroup;
@@ -173,9 +176,9 @@ public static class GameScene
 		tShirt.shirtHolder = Make.Plane("Shirt", shirt, Vector3.zero);
 		tShirt.colors = new Color[] { Color.red, Color.blue, Color.green, Color.yellow };
 
-		ObjectSpinner fan = Make.Object("Fan", null, new Vector3(1.2f, 2, 1)).AddComponent<ObjectSpinner>();
+		ObjectSpinner fan = Make.Object("Fan", null, new Vector3(-1.2f, 2, -1)).AddComponent<ObjectSpinner>();
 		fan.axle = new Vector3(0, 0, 90);
-		Make.Object("Spotlight", null, new Vector3(0, 3, -3)).AddComponent<CameraFollow>().targetObject = cameraGroup;
+		Make.Object("Spotlight", null, new Vector3(0, 3, 3)).AddComponent<CameraFollow>().targetObject = cameraGroup;
 	}
 
 	/// <summary>
@@ -183,7 +186,7 @@ public static class GameScene
 	/// </summary>
 	static T Button<T>(GameObject group, string name, int slot, SalonTool tool) where T : ToolButton
 	{
-		GameObject g = Make.Object(name, group, new Vector3(-0.9f + slot * 0.26f, 0.4f, -1.1f));
+		GameObject g = Make.Object(name, group, new Vector3(0.9f - slot * 0.26f, 0.4f, 1.1f));
 		Make.Box(g, new Vector3(0.22f, 0.22f, 0.1f));
 		Make.Clips(g, 0.3f, "Select", "SelectIdle*", "Unselect", "UnselectIdle*");
 		T button = g.AddComponent<T>();
@@ -205,7 +208,7 @@ public static class GameScene
 		can.colorDot = Make.Plane("ColorDot", can.gameObject, Vector3.zero);
 		can.popupNode = Make.Object("Popup", can.gameObject);
 		Make.Clips(can.popupNode, 0.3f, "Popup", "Popdown");
-		GameObject wheel = Make.Object(name + "Wheel", null, new Vector3(group.transform.position.x + 0.75f, 1.5f, -1.5f));
+		GameObject wheel = Make.Object(name + "Wheel", null, new Vector3(group.transform.position.x - 0.75f, 1.5f, 1.5f));
 		can.colorCollider = Make.Box(wheel, new Vector3(1, 0.5f, 0.05f));
 		ignore.Add(can.colorCollider);
 		can.textureHolder = Make.Plane("Texture", wheel, Vector3.zero);
@@ -218,11 +221,12 @@ public static class GameScene
 	{
 		GameObject g = Make.Object("PhotoBooth", null);
 		PhotoBoothCamera booth = g.AddComponent<PhotoBoothCamera>();
-		GameObject cameraObject = Make.Object("PhotoCamera", g, new Vector3(0, 1.2f, -5));
+		GameObject cameraObject = Make.Object("PhotoCamera", g, new Vector3(0, 1.2f, 5));
+		cameraObject.transform.localRotation = Quaternion.Euler(0, 180, 0);
 		booth.screenshotCamera = cameraObject.AddComponent<Camera>();
 		booth.screenshotCamera.orthographic = true;
-		booth.fadePlane = Make.Plane("Flash", g, new Vector3(0, 1.2f, -4));
-		booth.photoObject = Make.Object("Photo", g, new Vector3(0, 1.2f, -3.5f));
+		booth.fadePlane = Make.Plane("Flash", g, new Vector3(0, 1.2f, 4));
+		booth.photoObject = Make.Object("Photo", g, new Vector3(0, 1.2f, 3.5f));
 		Make.Clips(booth.photoObject, 0.5f, "PhotoEnter", "PhotoExit");
 		booth.photoPlane = Make.Plane("PhotoPlane", booth.photoObject, Vector3.zero);
 		booth.photoObject.SetActive(false);
@@ -231,7 +235,7 @@ public static class GameScene
 
 	static Wallpaper WallpaperPiece()
 	{
-		GameObject g = Make.Object("Wallpaper", null, new Vector3(0, 1.2f, 3));
+		GameObject g = Make.Object("Wallpaper", null, new Vector3(0, 1.2f, -3));
 		Wallpaper wallpaper = g.AddComponent<Wallpaper>();
 		Make.Clips(g, 0.4f, "RollUp", "RollDown");
 		wallpaper.wallpaperPlane = Make.Plane("WallpaperPlane", g, Vector3.zero);
@@ -244,8 +248,8 @@ public static class GameScene
 	static void ShowerPieces(GameObject group)
 	{
 		float x = group.transform.position.x;
-		GameObject attachment = Make.Object("HoseAttachment", null, new Vector3(x + 1.2f, 0.3f, -1.2f));
-		GameObject handle = Make.Object("ShowerHandle", null, new Vector3(x + 0.9f, 0.7f, -1.2f));
+		GameObject attachment = Make.Object("HoseAttachment", null, new Vector3(x - 1.2f, 0.3f, 1.2f));
+		GameObject handle = Make.Object("ShowerHandle", null, new Vector3(x - 0.9f, 0.7f, 1.2f));
 		ShowerHandle showerHandle = handle.AddComponent<ShowerHandle>();
 		showerHandle.waterParticle = Make.Particles(Make.Object("Water", handle), 1, true);
 		GameObject hoseObject = Make.Object("ShowerHose", null, handle.transform.position);
@@ -256,7 +260,7 @@ public static class GameScene
 		hose.showerPosition = handle;
 		hose.controlPoints = new Vector2[] { new Vector2(0.3f, -0.4f), new Vector2(0.2f, -0.3f), new Vector2(0.1f, -0.15f), Vector2.zero };
 		hose.particleSystems = new ParticleSystem[] { showerHandle.waterParticle };
-		GameObject shadow = Make.Object("HandleShadow", null, new Vector3(x + 0.9f, 0.2f, -1.1f));
+		GameObject shadow = Make.Object("HandleShadow", null, new Vector3(x - 0.9f, 0.2f, 1.1f));
 		ShadowProjectorPositions projector = Make.Object("ShadowProjector", null).AddComponent<ShadowProjectorPositions>();
 		projector.shadow = shadow;
 		projector.tool = handle;

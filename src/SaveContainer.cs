@@ -121,9 +121,9 @@ public class SaveContainer
 	
 	public static void LoadHaircut(GameObject parent)
 	{
-		// Only haircut1.xml in persistentDataPath is read. If it is absent, this silently does
-		// nothing.
-		string path = Application.persistentDataPath + "/haircut1.xml";
+		// Only haircut.xml in persistentDataPath, where GSSaveHaircutButton saves, is read. If it is
+		// absent, this silently does nothing.
+		string path = Application.persistentDataPath + "/haircut.xml";
 		FileInfo fileInfo = new FileInfo(path);
 		if (!fileInfo.Exists)
 		{

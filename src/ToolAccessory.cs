@@ -178,8 +178,8 @@ public class ToolAccessory : ToolBase {
 			UpdateZPositions ();
 
 			// Detaches from its hair so the hair no longer carries it while it is dragged.
-			if (currentAccessory.hair != null && currentAccessory.hair.accessories.Contains (currentAccessory.gameObject)) {
-				currentAccessory.hair.accessories.Remove (currentAccessory.gameObject);
+			if (currentAccessory.hair != null && currentAccessory.hair.accessories.Contains (currentAccessory)) {
+				currentAccessory.hair.accessories.Remove (currentAccessory);
 			}
 
 			z = currentAccessory.transform.position.z;

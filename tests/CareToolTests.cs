@@ -13,7 +13,7 @@ public class CareToolTests
 	public void ASprayCanOnTheTableDyesTheTouchedStrandWithItsFourColours()
 	{
 		Salon.Enter();
-		Salon.Flick(0.5f);
+		Salon.Flick(-1);
 		Assert.Equal(2, Salon.Find<ToolsTable>().currentToolGroup);
 		Salon.Tap("PaintCanBlue");
 		Assert.Equal(SalonTool.Paint, SharedGameState.Instance.currentTool);
@@ -33,7 +33,7 @@ public class CareToolTests
 	public void TheColourWheelPicksItsTexturesColourAndATouchOffItPaints()
 	{
 		Salon.Enter();
-		Salon.Flick(0.5f);
+		Salon.Flick(-1);
 		Salon.Tap("ColorWheelButton1");
 		Assert.Equal(SalonTool.ColorWheel, SharedGameState.Instance.currentTool);
 		Vector3 wheel = GameObject.Find("SprayCan1Wheel").transform.position;
@@ -55,7 +55,7 @@ public class CareToolTests
 	public void TheOtherSprayCanSwapsTheWheels()
 	{
 		Salon.Enter();
-		Salon.Flick(0.5f);
+		Salon.Flick(-1);
 		ToolButtonColorWheel can1 = GameObject.Find("SprayCan1").GetComponent<ToolButtonColorWheel>();
 		ToolButtonColorWheel can2 = GameObject.Find("SprayCan2").GetComponent<ToolButtonColorWheel>();
 

@@ -83,12 +83,12 @@ public static class Salon
 	public static void Click(string button) { Run("send " + button + " OnClick"); }
 
 	/// <summary>
-	/// A quick flick along the table, toward the group on the left or on the right.
+	/// A quick flick along the table to the next group (step 1) or the previous one (step -1).
 	/// </summary>
-	public static void Flick(float dx)
+	public static void Flick(int step)
 	{
-		Vector3 from = new Vector3(Camera.main.transform.position.x, 0.4f, 0);
-		Run("touch down " + At(from), "touch move " + At(from + Vector3.right * dx), "touch up " + At(from + Vector3.right * dx), "wait 1.5");
+		Vector3 from = new Vector3(Camera.main.transform.position.x, 0.4f, 0), to = from + Vector3.right * 0.5f * step;
+		Run("touch down " + At(from), "touch move " + At(to), "touch up " + At(to), "wait 1.5");
 	}
 
 	/// <summary>
