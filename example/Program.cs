@@ -25,6 +25,12 @@ public static class Host
 		Debug.Log("Loading scene " + name);
 		switch (name)
 		{
+		case "IntroScene":
+			StartScene.BuildIntro();
+			break;
+		case "StartScene":
+			StartScene.Build();
+			break;
 		case "GameScene":
 			GameScene.Build();
 			break;

@@ -18,6 +18,8 @@ public static class Salon
 		Engine.logWriter = null;
 		typeof(SharedGameState).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		AndroidJava.TBNativeBinding.didShowMenu = false;
+		Screen.dpi = 160;
+		WebCamTexture.devices = new WebCamDevice[0];
 		UnityEngine.Random.seed = 7;
 		persistent = Path.Combine(Path.GetTempPath(), "salon-" + System.Guid.NewGuid().ToString("N"));
 		Host.Setup(persistent);
@@ -81,6 +83,25 @@ public static class Salon
 	}
 
 	public static void Click(string button) { Run("send " + button + " OnClick"); }
+
+	/// <summary>
+	/// A press and release on a world point.
+	/// </summary>
+	public static void Press(Vector3 world) { Run("touch down " + At(world), "touch up " + At(world)); }
+
+	/// <summary>
+	/// A one-colour PNG photo of size pixels, written under name in the persistent folder.
+	/// </summary>
+	public static string Photo(string name, int size, Color color)
+	{
+		Texture2D photo = new Texture2D(size, size);
+		for (int y = 0; y < size; y++)
+			for (int x = 0; x < size; x++)
+				photo.SetPixel(x, y, color);
+		string path = Path.Combine(persistent, name);
+		File.WriteAllBytes(path, photo.EncodeToPNG());
+		return path;
+	}
 
 	/// <summary>
 	/// A quick flick along the table to the next group (step 1) or the previous one (step -1).

@@ -216,8 +216,6 @@ namespace UnityEngine
 
 		static void ActivateTree(GameObject g, bool onlyNew)
 		{
-			if (!g.activeSelf)
-				return;
 			foreach (Component c in g.components.ToArray())
 			{
 				MonoBehaviour b = c as MonoBehaviour;
@@ -232,13 +230,15 @@ namespace UnityEngine
 					Invoke(b, "OnEnable", null, false);
 			}
 			foreach (Transform child in g.transform.children.ToArray())
-				ActivateTree(child.gameObject, onlyNew);
+				if (child.gameObject.activeSelf)
+					ActivateTree(child.gameObject, onlyNew);
 		}
 
+		/// <summary>
+		/// g itself has just been deactivated; of its children, those that were active.
+		/// </summary>
 		static void DeactivateTree(GameObject g)
 		{
-			if (!g.activeSelf)
-				return;
 			foreach (Component c in g.components.ToArray())
 			{
 				MonoBehaviour b = c as MonoBehaviour;
@@ -249,7 +249,8 @@ namespace UnityEngine
 				StopCoroutines(b);
 			}
 			foreach (Transform child in g.transform.children.ToArray())
-				DeactivateTree(child.gameObject);
+				if (child.gameObject.activeSelf)
+					DeactivateTree(child.gameObject);
 		}
 
 		internal static MethodInfo FindMethod(Type type, string name, int parameters)
