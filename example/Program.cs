@@ -34,6 +34,12 @@ public static class Host
 		case "GameScene":
 			GameScene.Build();
 			break;
+		case "CreateScene":
+			FaceScenes.BuildCreate();
+			break;
+		case "SetupScene":
+			FaceScenes.BuildSetup();
+			break;
 		default:
 			Debug.LogError("No scene named " + name);
 			break;

@@ -19,6 +19,20 @@ public class FaceHolder : MonoBehaviour
 		picker.plane.renderer.material.mainTextureScale = Vector2.one * 0.05f;
 		picker.gameObject.SetActive(false);
 	}
+	
+	void OnEnable ()
+	{
+		FingerGestures.OnFingerDown += HandleOnFingerDown;
+		FingerGestures.OnFingerUp += HandleFingerGesturesOnFingerUp;
+		FingerGestures.OnFingerMove += HandleFingerGesturesOnFingerMove;
+	}
+	
+	void OnDisable ()
+	{
+		FingerGestures.OnFingerDown -= HandleOnFingerDown;
+		FingerGestures.OnFingerUp -= HandleFingerGesturesOnFingerUp;
+		FingerGestures.OnFingerMove -= HandleFingerGesturesOnFingerMove;
+	}
 
 	
 	/// <summary>

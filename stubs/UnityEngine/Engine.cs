@@ -285,7 +285,11 @@ namespace UnityEngine
 				m = FindMethod(b.GetType(), name, value != null ? 0 : 1);
 			if (m == null)
 				return false;
-			object[] args = m.GetParameters().Length == 1 ? new object[] { value } : null;
+			ParameterInfo[] parameters = m.GetParameters();
+			// A message's text, as the host and Java plugins send it, becomes a number where one is asked.
+			if (value is string && parameters.Length == 1 && parameters[0].ParameterType.IsPrimitive)
+				value = Convert.ChangeType(value, parameters[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture);
+			object[] args = parameters.Length == 1 ? new object[] { value } : null;
 			try
 			{
 				object result = m.Invoke(b, args);

@@ -66,6 +66,8 @@ namespace UnityEngine
 			List<Object> found = new List<Object>();
 			foreach (GameObject g in Engine.objects.ToArray())
 			{
+				if (!g.activeInHierarchy || g.destroyed)
+					continue;
 				if (type.IsInstanceOfType(g))
 					found.Add(g);
 				foreach (Component c in g.components)
