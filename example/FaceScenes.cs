@@ -41,9 +41,7 @@ public static class FaceScenes
 		Make.Widget<CSLoadImageButton>("LoadImageButton", buttons, Vector3.zero);
 
 		CSSaveTexture save = Make.Object("SaveTexture", ui).AddComponent<CSSaveTexture>();
-		GameObject screenshot = Make.Object("ScreenshotCamera", null, new Vector3(0, 0, -10));
-		save.cameraForScreenshot = screenshot.AddComponent<Camera>();
-		save.cameraForScreenshot.orthographic = true;
+		save.cameraForScreenshot = Make.Camera("ScreenshotCamera", null, new Vector3(0, 0, -10), 1);
 		save.cameraForScreenshot.enabled = false;
 		save.buttons = buttons;
 		save.indicators = indicators;
@@ -58,11 +56,7 @@ public static class FaceScenes
 
 	public static void BuildSetup()
 	{
-		GameObject cameraObject = Make.Object("MainCamera", null, new Vector3(0, 0, -10));
-		cameraObject.tag = "MainCamera";
-		Camera camera = cameraObject.AddComponent<Camera>();
-		camera.orthographic = true;
-		camera.orthographicSize = 1;
+		Make.Camera("MainCamera", null, new Vector3(0, 0, -10), 1).tag = "MainCamera";
 		Make.Object("AnimationController", null).AddComponent<AnimationController>();
 
 		GameObject step2 = Make.Object("Step2", null);
@@ -80,9 +74,7 @@ public static class FaceScenes
 		SSFaceTextureController texture = scripts.AddComponent<SSFaceTextureController>();
 		texture.facePlane = Make.Plane("FacePlane", step2, new Vector3(0, 0, 1));
 		texture.renderPlane = Make.Plane("RenderPlane", step2, new Vector3(0, 0, 2));
-		GameObject renderCamera = Make.Object("RenderCamera", step2, new Vector3(0, 0, -10));
-		texture.renderCamera = renderCamera.AddComponent<Camera>();
-		texture.renderCamera.orthographic = true;
+		texture.renderCamera = Make.Camera("RenderCamera", step2, new Vector3(0, 0, -10), 1);
 		texture.renderCamera.targetTexture = new RenderTexture(512, 512, 24);
 		texture.colorPlane = Make.Plane("ColorPlane", null, new Vector3(0, 0, 3));
 		texture.colorPlane.GetComponent<MeshFilter>().sharedMesh = Make.Grid(5, 4, 1, 1);

@@ -18,17 +18,10 @@ public static class GameScene
 		// The camera looks at the head's face from +z, so the screen's right is the world's -x.
 		GameObject cameraGroup = Make.Object("CameraGroup", null);
 		cameraGroup.transform.localRotation = Quaternion.Euler(0, 180, 0);
-		GameObject mainCamera = Make.Object("MainCamera", cameraGroup, new Vector3(0, 1.2f, -5));
-		mainCamera.tag = "MainCamera";
-		Camera camera = mainCamera.AddComponent<Camera>();
-		camera.orthographic = true;
-		camera.orthographicSize = 1;
+		Make.Camera("MainCamera", cameraGroup, new Vector3(0, 1.2f, -5), 1).tag = "MainCamera";
 
 		GameObject gui = Make.Object("GUI", null, new Vector3(100, 0, 0));
-		GameObject guiCameraObject = Make.Object("GUICamera", gui, new Vector3(0, 0, -10));
-		Camera guiCamera = guiCameraObject.AddComponent<Camera>();
-		guiCamera.orthographic = true;
-		guiCamera.orthographicSize = 1;
+		Camera guiCamera = Make.Camera("GUICamera", gui, new Vector3(0, 0, -10), 1);
 
 		GameObject scripts = Make.Object("AnimationController", null);
 		AnimationController animationController = scripts.AddComponent<AnimationController>();
@@ -221,10 +214,8 @@ public static class GameScene
 	{
 		GameObject g = Make.Object("PhotoBooth", null);
 		PhotoBoothCamera booth = g.AddComponent<PhotoBoothCamera>();
-		GameObject cameraObject = Make.Object("PhotoCamera", g, new Vector3(0, 1.2f, 5));
-		cameraObject.transform.localRotation = Quaternion.Euler(0, 180, 0);
-		booth.screenshotCamera = cameraObject.AddComponent<Camera>();
-		booth.screenshotCamera.orthographic = true;
+		booth.screenshotCamera = Make.Camera("PhotoCamera", g, new Vector3(0, 1.2f, 5), 1);
+		booth.screenshotCamera.transform.localRotation = Quaternion.Euler(0, 180, 0);
 		booth.fadePlane = Make.Plane("Flash", g, new Vector3(0, 1.2f, 4));
 		booth.photoObject = Make.Object("Photo", g, new Vector3(0, 1.2f, 3.5f));
 		Make.Clips(booth.photoObject, 0.5f, "PhotoEnter", "PhotoExit");

@@ -28,6 +28,17 @@ public static class Make
 		return g;
 	}
 
+	/// <summary>
+	/// An orthographic camera showing size units above and below its centre.
+	/// </summary>
+	public static Camera Camera(string name, GameObject parent, Vector3 localPosition, float size)
+	{
+		Camera camera = Object(name, parent, localPosition).AddComponent<Camera>();
+		camera.orthographic = true;
+		camera.orthographicSize = size;
+		return camera;
+	}
+
 	public static BoxCollider Box(GameObject g, Vector3 size)
 	{
 		BoxCollider box = g.AddComponent<BoxCollider>();

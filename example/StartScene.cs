@@ -18,11 +18,7 @@ public static class StartScene
 
 	public static void Build()
 	{
-		GameObject cameraObject = Make.Object("MainCamera", null, new Vector3(0, 0, -10));
-		cameraObject.tag = "MainCamera";
-		Camera camera = cameraObject.AddComponent<Camera>();
-		camera.orthographic = true;
-		camera.orthographicSize = 0.5f;
+		Make.Camera("MainCamera", null, new Vector3(0, 0, -10), 0.5f).tag = "MainCamera";
 		GameObject gui = Make.Object("GUI", null, new Vector3(100, 0, 0));
 
 		Make.Object("AnimationController", null).AddComponent<AnimationController>();

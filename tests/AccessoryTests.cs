@@ -98,7 +98,7 @@ public class AccessoryTests
 		Salon.Run("touch move " + Salon.At(first + new Vector3(0, 0.4f, 0)) + " 1");
 
 		Assert.Equal(scale * 2, bow.transform.localScale.x, 2);
-		Assert.Equal(180, bow.transform.rotation.eulerAngles.z, 0);
+		Assert.True(Quaternion.Angle(Quaternion.Euler(0, 0, 180), bow.transform.rotation) < 1);
 	}
 
 	[Fact]

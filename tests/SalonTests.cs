@@ -196,7 +196,7 @@ public class SalonTests
 
 		Assert.NotEqual(fanRotation, fan.localRotation);
 		Assert.Equal(GameScene.GroupX(2), spotlight.position.x, 1);
-		Assert.Equal(Quaternion.LookRotation(Vector3.down * 3 + Vector3.forward * 3).eulerAngles.x, spotlight.rotation.eulerAngles.x, 0);
+		Assert.True(Quaternion.Angle(Quaternion.LookRotation(Vector3.down * 3 + Vector3.forward * -3), spotlight.rotation) < 1);
 		float handle = GameObject.Find("ShowerHandle").transform.position.y;
 		Assert.Equal(handle - 0.5f, GameObject.Find("HandleShadow").transform.position.y, 1);
 	}

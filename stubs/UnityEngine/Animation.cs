@@ -12,8 +12,6 @@ namespace UnityEngine
 		Default = 0,
 		Once = 1,
 		Loop = 2,
-		PingPong = 4,
-		ClampForever = 8,
 	}
 
 	public enum AnimationPlayMode
@@ -146,7 +144,7 @@ namespace UnityEngine
 					continue;
 				state.time += deltaTime * state.speed;
 				WrapMode mode = state.clip.wrapMode;
-				if (mode == WrapMode.Loop || mode == WrapMode.PingPong || mode == WrapMode.ClampForever)
+				if (mode == WrapMode.Loop)
 					continue;
 				if ((state.speed > 0 && state.time >= state.clip.length) || (state.speed < 0 && state.time <= 0))
 				{

@@ -163,12 +163,10 @@ namespace UnityEngine
 	/// </summary>
 	public class WWW
 	{
-		public string url;
 		public Texture2D texture;
 
 		public WWW(string url)
 		{
-			this.url = url;
 			string path = url.StartsWith("file://") ? "/" + url.Substring(7).TrimStart('/') : url;
 			texture = new Texture2D(8, 8);
 			if (File.Exists(path))

@@ -10,7 +10,6 @@ namespace UnityEngine
 	{
 		ARGB32 = 5,
 		RGB24 = 3,
-		RGBA32 = 4,
 		ETC_RGB4 = 34,
 	}
 
@@ -208,11 +207,6 @@ namespace UnityEngine
 
 		public void SetFloat(string propertyName, float value) { floats[propertyName] = value; }
 
-		public float GetFloat(string propertyName)
-		{
-			float value;
-			return floats.TryGetValue(propertyName, out value) ? value : 0;
-		}
 
 		internal override Object CloneAsset() { return new Material(this); }
 	}
@@ -351,6 +345,5 @@ namespace UnityEngine
 
 		public void SetPosition(int index, Vector3 position) { positions[index] = position; }
 
-		public Vector3 GetPosition(int index) { return positions[index]; }
 	}
 }

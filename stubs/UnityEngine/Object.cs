@@ -195,7 +195,6 @@ namespace UnityEngine
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 	}
 
 	public class Component : Object
@@ -208,7 +207,6 @@ namespace UnityEngine
 		public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
 
 		public T GetComponent<T>() where T : Component { return _gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
 		public void SendMessage(string methodName) { _gameObject.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { _gameObject.SendMessage(methodName, value); }
 
@@ -217,7 +215,6 @@ namespace UnityEngine
 		public Animation animation { get { return _gameObject.animation; } }
 		public AudioSource audio { get { return _gameObject.audio; } }
 		public ParticleSystem particleSystem { get { return _gameObject.particleSystem; } }
-		public Camera camera { get { return _gameObject.camera; } }
 
 		/// <summary>
 		/// Instantiate's copy: engine components copy every field, scripts their serialized ones;
@@ -278,7 +275,6 @@ namespace UnityEngine
 
 		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Transform : Component
@@ -317,8 +313,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 lossyScale { get { return _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale); } }
-
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public int childCount { get { return children.Count; } }
 
