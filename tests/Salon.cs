@@ -21,6 +21,8 @@ public static class Salon
 		Screen.dpi = 160;
 		WebCamTexture.devices = new WebCamDevice[0];
 		UnityEngine.Random.seed = 7;
+		if (persistent != null && Directory.Exists(persistent))
+			Directory.Delete(persistent, true);
 		persistent = Path.Combine(Path.GetTempPath(), "salon-" + System.Guid.NewGuid().ToString("N"));
 		Host.Setup(persistent);
 		Engine.LoadLevel(scene);
