@@ -10,8 +10,6 @@ public class AnimateSpriteSheet : MonoBehaviour
 	public int rows = 4;
 	public float framesPerSecond = 30;
 	
-	public int currentFrame;
-	
 	public void Play()
 	{
 		StopAllCoroutines();
@@ -24,14 +22,13 @@ public class AnimateSpriteSheet : MonoBehaviour
 		renderer.material.mainTextureScale = size;
 		float time = 0;
 		// Frames run from the top-left cell, left to right and row by row downwards.
-		for (currentFrame = 0; currentFrame < columns * rows; currentFrame = (int)(time * framesPerSecond))
+		for (int frame = 0; frame < columns * rows; frame = (int)(time * framesPerSecond))
 		{
-			int column = currentFrame % columns;
-			int row = currentFrame / columns;
+			int column = frame % columns;
+			int row = frame / columns;
 			renderer.material.mainTextureOffset = new Vector2(column * size.x, 1f - size.y * (row + 1));
 			yield return null;
 			time += Time.deltaTime;
 		}
-		currentFrame = columns * rows - 1;
 	}
 }
