@@ -65,6 +65,17 @@ public static class Assets
 		});
 	}
 
+	/// <summary>
+	/// The registered head prefabs, in the order of Heads.
+	/// </summary>
+	public static GameObject[] HeadPrefabs()
+	{
+		GameObject[] heads = new GameObject[Heads.Length];
+		for (int i = 0; i < heads.Length; i++)
+			heads[i] = (GameObject)Resources.Load("Heads/" + Heads[i], typeof(GameObject));
+		return heads;
+	}
+
 	static GameObject Accessory(string name, bool hair, bool face)
 	{
 		GameObject g = Make.Prefab(name);

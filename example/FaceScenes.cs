@@ -98,9 +98,7 @@ public static class FaceScenes
 		Make.Object("r_eye_base", setupHead, new Vector3(0.12f, 0.1f, 0));
 		Make.Object("mouth_base", setupHead, new Vector3(0, -0.2f, 0));
 
-		GameObject[] heads = new GameObject[Assets.Heads.Length];
-		for (int i = 0; i < heads.Length; i++)
-			heads[i] = (GameObject)Resources.Load("Heads/" + Assets.Heads[i], typeof(GameObject));
+		GameObject[] heads = Assets.HeadPrefabs();
 		SSHeadHolder headHolder = Make.Object("HeadHolder", step3, new Vector3(2, 0, 0)).AddComponent<SSHeadHolder>();
 		headHolder.head1 = heads[0];
 		headHolder.head2 = heads[1];

@@ -136,14 +136,6 @@ public static class StartScene
 		return mask;
 	}
 
-	static GameObject[] HeadPrefabs()
-	{
-		GameObject[] heads = new GameObject[Assets.Heads.Length];
-		for (int i = 0; i < heads.Length; i++)
-			heads[i] = (GameObject)Resources.Load("Heads/" + Assets.Heads[i], typeof(GameObject));
-		return heads;
-	}
-
 	static StartSceneStep3 Step3()
 	{
 		StartSceneStep3 step3 = Make.Object("Step3", null).AddComponent<StartSceneStep3>();
@@ -153,7 +145,7 @@ public static class StartScene
 		step3.photoPlane = Make.Plane("RenderPlane", step3.gameObject, Vector3.zero);
 		step3.photoPlane.renderer.sharedMaterial.mainTexture = photoRender;
 		step3.renderTexture = photoRender;
-		step3.heads = HeadPrefabs();
+		step3.heads = Assets.HeadPrefabs();
 		Make.Object("HeadHolder", step3.gameObject).AddComponent<StartSceneStep3HeadHolder>();
 		step3.gameObject.SetActive(false);
 		return step3;
@@ -162,7 +154,7 @@ public static class StartScene
 	static void HeadChoice(GameObject gui)
 	{
 		StartSceneHeadController heads = Make.Object("HeadChoice", null, new Vector3(0, 0, 2)).AddComponent<StartSceneHeadController>();
-		heads.heads = HeadPrefabs();
+		heads.heads = Assets.HeadPrefabs();
 		heads.maskTextures = new Texture[3];
 		heads.highlightTextures = new Texture[3];
 		for (int i = 0; i < 3; i++)
