@@ -106,10 +106,13 @@ public static class Assets
 		Make.Object("r_eye_iris", face, new Vector3(0.12f, 0.05f, 0.3f));
 
 		SS2Head info = head.AddComponent<SS2Head>();
-		info.faceAnimation = Make.Clips(rig, 1, faceClips);
 		info.leftEye = Make.Object("l_eye", face, new Vector3(-0.12f, 0.05f, 0.28f));
 		info.rightEye = Make.Object("r_eye", face, new Vector3(0.12f, 0.05f, 0.28f));
 		info.mouth = Make.Object("mouth", face, new Vector3(0, -0.2f, 0.28f));
+		// The face clips key the rig's bones at the pose they are built with.
+		info.faceAnimation = Make.Clips(rig, 1, faceClips);
+		foreach (string clip in faceClips)
+			info.faceAnimation[clip.TrimEnd('*')].clip.KeyPose(rig.transform);
 
 		info.headMesh = Make.Object("HeadMesh", head, new Vector3(0, 1.45f, 0.2f));
 		SkinnedMeshRenderer skin = info.headMesh.AddComponent<SkinnedMeshRenderer>();

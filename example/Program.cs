@@ -49,13 +49,28 @@ public static class Host
 	static float Number(string text) { return float.Parse(text, CultureInfo.InvariantCulture); }
 
 	/// <summary>
-	/// Runs one input line, then a frame; false once the game should stop.
+	/// Runs a frame with one input line, which reaches the scene after its scripts' Starts; false
+	/// once the game should stop.
 	/// </summary>
 	public static bool Execute(string line)
 	{
 		string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0)
 			return true;
+		switch (words[0])
+		{
+		case "wait":
+			Engine.RunSeconds(Number(words[1]));
+			return !Engine.quitRequested;
+		case "quit":
+			return false;
+		}
+		Engine.Frame(delegate { Dispatch(words, line); });
+		return !Engine.quitRequested;
+	}
+
+	static void Dispatch(string[] words, string line)
+	{
 		switch (words[0])
 		{
 		case "touch":
@@ -78,17 +93,10 @@ public static class Host
 		case "key":
 			Input.ReleaseKey(KeyCode.Escape);
 			break;
-		case "wait":
-			Engine.RunSeconds(Number(words[1]));
-			return !Engine.quitRequested;
-		case "quit":
-			return false;
 		default:
 			Debug.LogError("Unknown input: " + line);
 			break;
 		}
-		Engine.Frame();
-		return !Engine.quitRequested;
 	}
 
 	public static void Main(string[] args)

@@ -162,8 +162,10 @@ public class SalonTests
 	[Fact]
 	public void TheOKButtonAndTheBackKeyFadeOutToTheStartScene()
 	{
-		Salon.Enter();
-		Salon.Run("key escape", "wait 1");
+		Salon.Start("GameScene");
+		Salon.Run("wait 0.5", "key escape", "wait 1");
+		Assert.Equal("GameScene", Application.loadedLevelName);
+		Salon.Run("wait 1.5", "key escape", "wait 1");
 		Assert.True(Salon.Logged("SoundManager sounds ui_button_pressed"));
 		Assert.Equal("StartScene", Application.loadedLevelName);
 	}
@@ -176,11 +178,12 @@ public class SalonTests
 		Transform neck = GameObject.Find("neck").transform, iris = GameObject.Find("l_eye_iris").transform;
 		Vector3 irisPosition = iris.localPosition;
 
-		Salon.Run("touch down " + Salon.At(new Vector3(0.8f, 1.8f, 0)), "wait 0.5");
-		Assert.NotEqual(Quaternion.identity, neck.localRotation);
-		Assert.NotEqual(irisPosition, iris.localPosition);
-		Salon.Run("touch up " + Salon.At(new Vector3(0.8f, 1.8f, 0)), "wait 9");
+		Salon.Run("touch down 900 400", "wait 1.5");
+		Assert.InRange(Quaternion.Angle(Quaternion.identity, neck.localRotation), 1, 5);
+		Assert.InRange(Vector3.Distance(irisPosition, iris.localPosition), 0.001f, 0.008f);
+		Salon.Run("touch up 900 400", "wait 9");
 
+		Assert.True(Quaternion.Angle(Quaternion.identity, neck.localRotation) < 0.1f);
 		Assert.Contains(Engine.log, l => l.StartsWith("Rig plays React"));
 	}
 

@@ -60,7 +60,7 @@ public static class FingerGestures
 		Finger finger = GetFinger(index);
 		finger.previous = finger.Position;
 		finger.Position = position;
-		finger.movedFrame = Time.frameCount + 1;
+		finger.movedFrame = Time.frameCount;
 		if (OnFingerMove != null)
 			OnFingerMove(index, position);
 	}

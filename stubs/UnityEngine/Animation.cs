@@ -1,6 +1,7 @@
-// Stand-in for the Unity engine's legacy animation, audio and particles: clips with a length and
-// a wrap mode, sounds that last their clip's length, particle systems that last their duration.
-// Nothing moves a transform, makes a sound or draws a particle: what plays is logged.
+// Stand-in for the Unity engine's legacy animation, audio and particles: clips with a length, a
+// wrap mode and the pose they key, sounds that last their clip's length, particle systems that last
+// their duration. A playing clip writes its pose each frame; nothing makes a sound or draws a
+// particle: what plays is logged.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -31,6 +32,43 @@ namespace UnityEngine
 	{
 		public float length = 1;
 		public WrapMode wrapMode;
+		List<string> keyedPaths = new List<string>();
+		List<Vector3> keyedPositions = new List<Vector3>();
+		List<Quaternion> keyedRotations = new List<Quaternion>();
+
+		/// <summary>
+		/// Host side: keys every transform under root, by its path from root, at the pose it has now,
+		/// all through the clip.
+		/// </summary>
+		public void KeyPose(Transform root) { KeyPose(root, ""); }
+
+		void KeyPose(Transform parent, string path)
+		{
+			foreach (Transform child in parent.children)
+			{
+				keyedPaths.Add(path + child.name);
+				keyedPositions.Add(child.localPosition);
+				keyedRotations.Add(child.localRotation);
+				KeyPose(child, path + child.name + "/");
+			}
+		}
+
+		/// <summary>
+		/// Puts the keyed transforms under root back into the keyed pose.
+		/// </summary>
+		internal void Sample(Transform root)
+		{
+			for (int i = 0; i < keyedPaths.Count; i++)
+			{
+				Transform t = root;
+				foreach (string name in keyedPaths[i].Split('/'))
+					t = t == null ? null : t.children.Find(c => c.name == name);
+				if (t == null)
+					continue;
+				t.localPosition = keyedPositions[i];
+				t.localRotation = keyedRotations[i];
+			}
+		}
 	}
 
 	public class AnimationState
@@ -133,8 +171,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// A clip that is not looping stops at its end, or at 0 when its speed is negative, and is
-		/// rewound.
+		/// Each playing clip writes its pose. A clip that is not looping stops at its end, or at 0
+		/// when its speed is negative, and is rewound.
 		/// </summary>
 		internal void Tick(float deltaTime)
 		{
@@ -143,6 +181,7 @@ namespace UnityEngine
 				if (!state.enabled)
 					continue;
 				state.time += deltaTime * state.speed;
+				state.clip.Sample(transform);
 				WrapMode mode = state.clip.wrapMode;
 				if (mode == WrapMode.Loop)
 					continue;

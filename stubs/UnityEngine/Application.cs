@@ -204,7 +204,7 @@ namespace UnityEngine
 		public static bool GetKeyUp(KeyCode key) { return released.Contains(key); }
 
 		/// <summary>
-		/// Host side: the key counts as released during the next frame.
+		/// Host side: the key counts as released until the frame ends.
 		/// </summary>
 		public static void ReleaseKey(KeyCode key) { released.Add(key); }
 

@@ -131,10 +131,13 @@ namespace UnityEngine
 			Input.Reset();
 		}
 
+		public static void Frame() { Frame(null); }
+
 		/// <summary>
-		/// One frame of 1/60 s in Unity's order.
+		/// One frame of 1/60 s in Unity's order; the host's input reaches the scene after the Starts
+		/// and before the Updates.
 		/// </summary>
-		public static void Frame()
+		public static void Frame(Action input)
 		{
 			Time.Advance(1f / 60f);
 			for (int i = 0; i < behaviours.Count; i++)
@@ -146,6 +149,8 @@ namespace UnityEngine
 					Invoke(b, "Start", null, false);
 				}
 			}
+			if (input != null)
+				input();
 			foreach (MonoBehaviour b in behaviours.ToArray())
 				if (Runs(b) && b.started)
 					Invoke(b, "Update", null, false);

@@ -176,10 +176,12 @@ namespace UnityEngine
 
 		/// <summary>
 		/// Calls the method, public or not, on every script of this object; with no receiver and
-		/// RequireReceiver it logs an error.
+		/// RequireReceiver it logs an error. An inactive object gets no message.
 		/// </summary>
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
+			if (!activeInHierarchy)
+				return;
 			bool received = false;
 			foreach (Component c in components.ToArray())
 			{
