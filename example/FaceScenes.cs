@@ -84,10 +84,11 @@ public static class FaceScenes
 
 		FaceHolder holder = Make.Object("FaceHolder", step2).AddComponent<FaceHolder>();
 		holder.facePlane = texture.facePlane;
+		// The markers sit at the depth FaceHolder puts the finger at.
 		holder.pickers = new GameObject[] {
-			Make.Object("LeftEyePicker", holder.gameObject, new Vector3(-0.3f, 0.2f, 0)),
-			Make.Object("RightEyePicker", holder.gameObject, new Vector3(0.3f, 0.2f, 0)),
-			Make.Object("MouthPicker", holder.gameObject, new Vector3(0, -0.3f, 0)) };
+			Make.Object("LeftEyePicker", holder.gameObject, new Vector3(-0.3f, 0.2f, 5.95f)),
+			Make.Object("RightEyePicker", holder.gameObject, new Vector3(0.3f, 0.2f, 5.95f)),
+			Make.Object("MouthPicker", holder.gameObject, new Vector3(0, -0.3f, 5.95f)) };
 
 		GameObject setupHead = Make.Object("SetupHead", step3);
 		SSHeadController headController = setupHead.AddComponent<SSHeadController>();

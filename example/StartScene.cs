@@ -123,6 +123,8 @@ public static class StartScene
 		step2.mouthIndicator = Make.Object("MouthMarker", step2.indicatorsHolder, new Vector3(0, -0.15f, 0));
 		step2.dragIndicator = Make.Object("DragIndicator", null, new Vector3(0, 0, 0.4f));
 		step2.dragIndicator.SetActive(false);
+		// The steps never show page 1, so the marker step never runs.
+		step2.gameObject.SetActive(false);
 		return step2;
 	}
 

@@ -142,9 +142,9 @@ public class FaceSceneTests
 	}
 
 	[Fact]
-	public void TheMagnifierShowsWhileAFingerIsDown()
+	public void TheMagnifierShowsWhileAFingerIsDownAndEachTouchMovesTheNearestMarker()
 	{
-		Setup();
+		Salon.Start("SetupScene");
 		FaceHolder holder = Salon.Find<FaceHolder>();
 		Vector3 near = holder.pickers[1].transform.position + new Vector3(0.05f, 0, 0);
 		Salon.Run("touch down " + Salon.At(near), "wait 0.1");
@@ -152,9 +152,13 @@ public class FaceSceneTests
 		Assert.NotNull(picker);
 		Assert.Equal(near.x, holder.pickers[1].transform.position.x, 3);
 		Assert.Equal(near.y + 0.9f, picker.transform.position.y, 3);
-
 		Salon.Run("touch up " + Salon.At(near));
 		Assert.False(picker.activeSelf);
+
+		Vector3 mouth = holder.pickers[2].transform.position + new Vector3(0.05f, 0.05f, 0);
+		Salon.Run("touch down " + Salon.At(mouth), "wait 0.1", "touch up " + Salon.At(mouth));
+		Assert.Equal(mouth.y, holder.pickers[2].transform.position.y, 3);
+		Assert.Equal(near.y, holder.pickers[1].transform.position.y, 3);
 	}
 }
 

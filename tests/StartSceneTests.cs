@@ -180,6 +180,9 @@ public class StartSceneTests
 		Assert.Equal("HELLO!", SharedGameState.Instance.headTexture.name);
 		Assert.Same(SharedGameState.Instance.headTexture, Salon.Find<SS2Head>().headMesh.renderer.material.mainTexture);
 		Assert.True(Salon.Logged("Rig plays BigSmileProjection"));
+		Assert.Equal(new Vector3(0.3f, 0.4f, 0), SharedGameState.Instance.offsetRightEye);
+		Salon.Run("wait 3");
+		Assert.Equal(new Vector3(-0.12f + 0.1f, 0.05f + 0.2f, 0.28f), Salon.Find<SS2Head>().leftEye.transform.localPosition);
 	}
 
 	[Fact]
@@ -191,6 +194,7 @@ public class StartSceneTests
 		Assert.Equal(512, photoPlane.renderer.material.mainTexture.width);
 		Salon.Run("wait 1");
 		Assert.Equal("GameScene", Application.loadedLevelName);
+		Assert.Equal(Vector3.zero, SharedGameState.Instance.offsetMouth);
 	}
 
 	[Fact]
@@ -204,19 +208,6 @@ public class StartSceneTests
 		Salon.Run("send ToggleBeard OnClick", "wait 0.1");
 		Assert.True(SharedGameState.Instance.enableBeard);
 		Assert.Equal(14, Salon.Find<Head>().hairs.Count);
-	}
-
-	[Fact]
-	public void ADraggedMarkerIsSavedAsItsOffset()
-	{
-		Salon.Start("StartScene");
-		Salon.Run("wait 0.1");
-		Vector3 eye = GameObject.Find("LeftEyeMarker").transform.position;
-		Salon.Run("touch down " + Salon.At(eye), "touch move " + Salon.At(eye + new Vector3(-0.05f, 0.1f, 0)), "touch up " + Salon.At(eye + new Vector3(-0.05f, 0.1f, 0)));
-		Assert.Equal(new Vector3(-0.15f, 0.15f, 0), GameObject.Find("LeftEyeMarker").transform.localPosition);
-
-		Salon.Run("send Step1 LoadPlaceholderImage", "wait 0.2");
-		Assert.Equal(new Vector3(-0.15f, 0.15f, 0), SharedGameState.Instance.offsetLeftEye);
 	}
 
 	[Fact]
