@@ -191,9 +191,7 @@ public class CSFaceController : MonoBehaviour {
 		Debug.Log("Coutn: " + vertices);
 
 		int horMid =  mainTexture.width/2;
-		// Uses the width as well, so the vertical midpoint matches the photo only when it is
-		// square.
-		int verMid = mainTexture.width/2;
+		int verMid = mainTexture.height/2;
 		// Sample offsets are written for a 512-pixel-wide image and scaled to the real width; for
 		// a 1024 texture, 90f*scale is 180 pixels.
 		float scale = mainTexture.width/512f;

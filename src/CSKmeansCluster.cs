@@ -126,7 +126,9 @@ public class CSKmeansCluster : MonoBehaviour
 				count ++;
 			}
 
-			// A cluster with no members makes count 0, and integer division by zero then throws.
+			// A cluster that no colour joined is dropped.
+			if (count == 0)
+				continue;
 			r /= count;
 			g /= count;
 			b /= count;

@@ -82,7 +82,9 @@ public class HairCutoff : MonoBehaviour {
 			yield return new WaitForEndOfFrame();
 		}
 		
-		// The mesh is cleared before pooling so a reused object never shows the old strand.
+		// The mesh is freed and cleared before pooling so a reused object never shows the old
+		// strand.
+		Destroy(filter.sharedMesh);
 		filter.mesh = null;
 		ObjectPool.instance.PoolObject(this.gameObject);
 	}

@@ -126,6 +126,8 @@ public class Head : TouchReceiver
 		// Each tool sits at its SalonTool index. The literal indices for the head assignments must
 		// match those enum values.
 		this.tools[(int)SalonTool.NoTool] = gameObject.AddComponent<ToolBase>();
+		// Photo mode has no tool of its own; the empty base tool stands in for it.
+		this.tools[(int)SalonTool.Photo] = this.tools[(int)SalonTool.NoTool];
 		
 		this.tools[(int)SalonTool.Comb] = gameObject.AddComponent<ToolComb>();
 		this.tools[1].head = this;

@@ -19,20 +19,22 @@ public class MenuSceneCameraSelection : MonoBehaviour
     /// </summary>
     private static void _loadImageFromCamera(string callbackName)
     {
-        AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject viewActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
-
-        AndroidJavaClass jcls_Url = new AndroidJavaClass("com.draletra.hairsalonme.plugins.CameraLauncher");
-        jcls_Url.CallStatic("LaunchCamera", viewActivity, callbackName);
+        using (AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaObject viewActivity = unity.GetStatic<AndroidJavaObject>("currentActivity"))
+        using (AndroidJavaClass jcls_Url = new AndroidJavaClass("com.draletra.hairsalonme.plugins.CameraLauncher"))
+        {
+            jcls_Url.CallStatic("LaunchCamera", viewActivity, callbackName);
+        }
     }
 
     private static void _loadImageFromPhotoRoll(string callbackName)
     {
-        AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject viewActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
-
-        AndroidJavaClass jcls_Url = new AndroidJavaClass("com.draletra.hairsalonme.plugins.PhotoPicker");
-        jcls_Url.CallStatic("PickPhoto", viewActivity, callbackName);
+        using (AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaObject viewActivity = unity.GetStatic<AndroidJavaObject>("currentActivity"))
+        using (AndroidJavaClass jcls_Url = new AndroidJavaClass("com.draletra.hairsalonme.plugins.PhotoPicker"))
+        {
+            jcls_Url.CallStatic("PickPhoto", viewActivity, callbackName);
+        }
     }
 
     private bool respondToTouch = false;

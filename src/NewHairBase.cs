@@ -163,8 +163,8 @@ public class NewHairBase : MonoBehaviour {
 			}
 			
 			// The final pair reuses the last direction, since the loop stops before it.
-			head.vertices[this.offset + vertCount-2] = head.vertices[this.offset + vertCount-3] + invDir;
-			head.vertices[this.offset + vertCount-1] = head.vertices[this.offset + vertCount-2] - invDir;
+			head.vertices[this.offset + vertCount-1] = head.vertices[this.offset + vertCount-2] + invDir;
+			head.vertices[this.offset + vertCount-2] -= invDir;
 			
 			UpdateUVS();
 			// Undoes any offset that a tool or animation left on the transform.

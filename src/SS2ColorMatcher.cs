@@ -17,6 +17,8 @@ public class SS2ColorMatcher : MonoBehaviour {
 		int width = renderTexture.width;
 		int height = renderTexture.height;
 		RenderTexture.active = renderTexture;
+		if (mainTexture != null)
+			Destroy(mainTexture);
 		mainTexture = new Texture2D(width, height, TextureFormat.RGB24, false);
 		mainTexture.ReadPixels(new Rect(0,0,width,height),0,0);
 		mainTexture.Apply();

@@ -84,7 +84,7 @@ public class SS2Head : MonoBehaviour {
 			{
 				maxY = vert.y;
 			}
-			else if (vert.y < minY)
+			if (vert.y < minY)
 			{
 				minY = vert.y;
 			}
@@ -100,6 +100,7 @@ public class SS2Head : MonoBehaviour {
 			newUVs [i++] = uv;
 		}
 		mr.sharedMesh.uv = newUVs;
+		Destroy(bakedMesh);
 		
 		didFinish = true;
 	}

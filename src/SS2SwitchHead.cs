@@ -22,6 +22,7 @@ public class SS2SwitchHead : MonoBehaviour {
 
 	private GameObject currentHead;
 	private int index;
+	private Texture maskTexture;
 	
 	public void SetHeadIndex(int index)
 	{
@@ -46,7 +47,7 @@ public class SS2SwitchHead : MonoBehaviour {
 
 	void OnClick()
 	{
-		ChangeHead();
+		SetHeadIndex(index + 1);
 		Debug.Log("Changing head");
 	}
 	
@@ -85,8 +86,12 @@ public class SS2SwitchHead : MonoBehaviour {
 		else 
 			textureName = "head_mask3";
 
-		// Instantiates a copy of the mask texture rather than assigning the loaded asset itself.
-		maskPlane.renderer.material.mainTexture = (Texture) Instantiate(Resources.Load("Textures/" + textureName));
+		// Instantiates a copy of the mask texture rather than assigning the loaded asset itself, and
+		// frees the previous copy.
+		if (maskTexture != null)
+			Destroy(maskTexture);
+		maskTexture = (Texture) Instantiate(Resources.Load("Textures/" + textureName));
+		maskPlane.renderer.material.mainTexture = maskTexture;
 	}
 	
 	void UpdateHighlights()

@@ -37,6 +37,8 @@ public class SSFaceTextureController : MonoBehaviour
 		int width = renderCamera.targetTexture.width;
 		int height = renderCamera.targetTexture.height;
 		RenderTexture.active = renderCamera.targetTexture;
+		if (mainTexture != null)
+			Destroy(mainTexture);
 		mainTexture = new Texture2D(width, height, TextureFormat.RGB24, false);
 		mainTexture.ReadPixels(new Rect(0,0,width,height),0,0);
 		mainTexture.Apply();
@@ -74,7 +76,7 @@ public class SSFaceTextureController : MonoBehaviour
 		position.y += 256;
 		mainTexture.SetPixel((int) position.x,(int)position.y, Color.red);
 		mainTexture.SetPixel((int) position.x- 1,(int)position.y, Color.red);
-		mainTexture.SetPixel((int) position.x+ 2,(int)position.y, Color.red);
+		mainTexture.SetPixel((int) position.x+ 1,(int)position.y, Color.red);
 	}
 	
 	void UpdateColors()
@@ -113,7 +115,7 @@ public class SSFaceTextureController : MonoBehaviour
 		colors[10] = colorForPoint((int)(pixelOffset + 40*pixelMultiplier + rightEyeOffset.x),(int) (280*pixelMultiplier + rightEyeOffset.y),true,30);
 		colors[11] = colors[10];
 		
-		// Index 15 is set here and overwritten twice below; only the final assignment survives.
+		// Index 15 is set here and overwritten by the right side's sample below.
 		colors[14] = colorForPoint((int)(pixelOffset + 40*pixelMultiplier + rightEyeOffset.x),(int) (360*pixelMultiplier + rightEyeOffset.y),true,30);
 		colors[15] = colors[19] = colors[18] = colors[14];
 		
@@ -123,8 +125,8 @@ public class SSFaceTextureController : MonoBehaviour
 		colors[15] = colorForPoint((int)(pixelOffset + 110*pixelMultiplier+ rightEyeOffset.x),(int) (300*pixelMultiplier + rightEyeOffset.y),false,30);
 		colors[11] = colors[15];
 		
-		colors[15] = colorForPoint((int)(pixelOffset - 110*pixelMultiplier+ leftEyeOffset.x),(int) (300*pixelMultiplier + leftEyeOffset.y),false,30);
-		colors[11] = colors[15];
+		colors[13] = colorForPoint((int)(pixelOffset - 110*pixelMultiplier+ leftEyeOffset.x),(int) (300*pixelMultiplier + leftEyeOffset.y),false,30);
+		colors[9] = colors[13];
 		
 		mesh.colors32 =colors;
 		colorPlane.SetActive(true);

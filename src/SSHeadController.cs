@@ -66,7 +66,7 @@ public class SSHeadController : MonoBehaviour
 						{
 								maxY = vert.y;
 						}
-						else if (vert.y < minY)
+						if (vert.y < minY)
 						{
 								minY = vert.y;
 						}
@@ -84,5 +84,6 @@ public class SSHeadController : MonoBehaviour
 				}
 				
 				mr.sharedMesh.uv = newUVs;
+				Destroy(bakedMesh);
 		}
 }

@@ -9,7 +9,7 @@ public class Screenshot : MonoBehaviour
 	{
 		Debug.Log("SaveScreenshot with Texture2D");
 		DateTime date = DateTime.Now;
-        string filename = date.Year + "-" + date.Day + "-" + date.Minute + "-" + date.Second + "-" + date.Millisecond;
+        string filename = date.Year + "-" + date.Month + "-" + date.Day + "-" + date.Hour + "-" + date.Minute + "-" + date.Second + "-" + date.Millisecond;
 
         string iconPath = Application.persistentDataPath + "/photo" + filename + ".png";
         Debug.Log("Storing photo: " + iconPath);
@@ -36,7 +36,7 @@ public class Screenshot : MonoBehaviour
 	public static void SaveScreenshot(RenderTexture renderTexture)
 	{
 		DateTime date = DateTime.Now;
-        string filename = date.Year + "-" + date.Day + "-" + date.Minute + "-" + date.Second + "-" + date.Millisecond;
+        string filename = date.Year + "-" + date.Month + "-" + date.Day + "-" + date.Hour + "-" + date.Minute + "-" + date.Second + "-" + date.Millisecond;
 
         string iconPath = Application.persistentDataPath + "/photo" + filename + ".png";
         Debug.Log("Storing photo: " + iconPath);
@@ -50,6 +50,7 @@ public class Screenshot : MonoBehaviour
 
         // encode the taken image as a PNG
         byte[] bytes = cameraImage.EncodeToPNG();
+        Destroy(cameraImage);
 
         System.IO.File.WriteAllBytes(iconPath, bytes);
 

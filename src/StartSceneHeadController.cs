@@ -32,7 +32,9 @@ public class StartSceneHeadController : MonoBehaviour {
     /// </summary>
     IEnumerator MatchColors() {
         yield return new WaitForEndOfFrame();
-        SS2ColorMatcher colorMatcher = gameObject.AddComponent<SS2ColorMatcher>();
+        SS2ColorMatcher colorMatcher = gameObject.GetComponent<SS2ColorMatcher>();
+        if (colorMatcher == null)
+            colorMatcher = gameObject.AddComponent<SS2ColorMatcher>();
         colorMatcher.photoPlane = photoPlane;
         colorMatcher.maskPlane = maskPlane;
 

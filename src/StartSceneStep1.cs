@@ -59,6 +59,7 @@ public class StartSceneStep1 : MonoBehaviour {
         }
         StreamReader reader = File.OpenText(filePath);
         string text = reader.ReadToEnd();
+        reader.Close();
         string[] lines = text.Split("\n"[0]);
         int counter = 0;
         foreach (string line in lines) {
@@ -84,7 +85,6 @@ public class StartSceneStep1 : MonoBehaviour {
 
             counter++;
         }
-        reader.Close();
     }
 
     public void LoadPlaceholderImage() {

@@ -55,10 +55,6 @@ public class Wallpaper : MonoBehaviour
 		{
 			yield return new WaitForEndOfFrame();	
 		}
-		// Cleared here so a new change can start during RollDown. That call's StopAllCoroutines
-		// ends this coroutine.
-		isAnimating = false;
-		
 		if (replacement == null)
 		{
 			wallpaperPlane.renderer.material = coloredBackgroundMaterial;
@@ -77,6 +73,9 @@ public class Wallpaper : MonoBehaviour
 			wallpaperPlane.renderer.material.mainTexture = replacement;
 		}
 		
+		// Cleared here so a new change can start during RollDown. That call's StopAllCoroutines
+		// ends this coroutine.
+		isAnimating = false;
 		animation.Play("RollDown");
 		
 		while (animation.IsPlaying("RollDown"))

@@ -25,6 +25,24 @@ public class ColorClusterTests
 		Assert.Equal((Color32)Color.white, kmeans.processColors(LastClusterLargest()));
 	}
 
+	/// <summary>
+	/// A strip of five bands; after the first rounds one cluster centre is nearest to no colour.
+	/// </summary>
+	[Fact]
+	public void TheFaceScreensClusterDropsAClusterThatNoColourJoins()
+	{
+		Engine.Reset();
+		Color32[] bands = { new Color32(0, 64, 64, 255), new Color32(255, 191, 128, 255), new Color32(64, 64, 64, 255), new Color32(191, 0, 191, 255), new Color32(255, 191, 0, 255) };
+		int[] lengths = { 24, 12, 34, 9, 11 };
+		List<Color> samples = new List<Color>();
+		for (int b = 0; b < bands.Length; b++)
+			for (int i = 0; i < lengths[b]; i++)
+				samples.Add(bands[b]);
+		CSKmeansCluster kmeans = new GameObject().AddComponent<CSKmeansCluster>();
+		// The first and third bands end as one cluster, their mean.
+		Assert.Equal(new Color32(37, 64, 64, 255), kmeans.processColors(samples.ToArray()));
+	}
+
 	[Fact]
 	public void TheStartScreensClusterChoosesTheLargestClusterEvenWhenItIsTheLast()
 	{

@@ -9,6 +9,7 @@ using Xunit;
 public class FaceSceneTests
 {
 	static readonly Color skin = new Color(0.8f, 0.6f, 0.4f);
+	static readonly Color shade = new Color(0.3f, 0.2f, 0.1f);
 
 	/// <summary>
 	/// The screen point of a marker kept in UI units from the screen's centre.
@@ -63,7 +64,15 @@ public class FaceSceneTests
 	[Fact]
 	public void SavingWritesTheFaceSamplesTheHoodStoresTheOffsetsAndOpensTheGame()
 	{
-		CSFaceController face = CreateWithPhoto();
+		Salon.Start("CreateScene");
+		Texture2D tall = new Texture2D(256, 512);
+		for (int y = 0; y < 512; y++)
+			for (int x = 0; x < 256; x++)
+				tall.SetPixel(x, y, y < 256 ? skin : shade);
+		string path = Path.Combine(Salon.persistent, "tall.png");
+		File.WriteAllBytes(path, tall.EncodeToPNG());
+		Salon.Run("wait 0.1", "send FaceController LoadFaceImage " + path);
+		CSFaceController face = Salon.Find<CSFaceController>();
 		Vector3 eye = face.pickers[0].transform.localPosition;
 		Salon.Run("touch down " + Screen(eye), "touch move " + Screen(eye + new Vector3(0, 100, 0)), "touch up " + Screen(eye + new Vector3(0, 100, 0)));
 		Mesh hood = face.hood.GetComponent<MeshFilter>().sharedMesh;
@@ -71,7 +80,7 @@ public class FaceSceneTests
 		Salon.Run("send SaveTexture TakeScreenshot", "wait 0.1");
 
 		Assert.Equal((Color32)skin, hood.colors32[4]);
-		Assert.Equal((Color32)skin, hood.colors32[15]);
+		Assert.Equal((Color32)shade, hood.colors32[12]);
 		Assert.Equal(100 * 1.145f / 1024, SharedGameState.Instance.offsetLeftEye.y, 4);
 		Texture2D saved = new Texture2D(2, 2);
 		saved.LoadImage(File.ReadAllBytes(Path.Combine(Salon.persistent, "hej.png")));
@@ -89,7 +98,7 @@ public class FaceSceneTests
 		RenderTexture render = texture.renderCamera.targetTexture;
 		for (int y = 0; y < render.height; y++)
 			for (int x = 0; x < render.width; x++)
-				render.SetPixel(x, y, skin);
+				render.SetPixel(x, y, x < render.width / 2 ? skin : shade);
 		Salon.Run("wait 0.1");
 		return Salon.Find<SSFaceController>();
 	}
@@ -116,6 +125,8 @@ public class FaceSceneTests
 		Salon.Run("send Scripts OnClick", "wait 0.1");
 
 		Assert.Equal((Color32)skin, colors.colors32[1]);
+		Assert.Equal((Color32)skin, colors.colors32[9]);
+		Assert.Equal((Color32)shade, colors.colors32[11]);
 		Assert.False(GameObject.Find("Indicators"));
 		Assert.Equal(eyeBase.x - 64 / 512f * 1.2f, moved.localPosition.x, 4);
 		Vector2[] uv = GameObject.Find("SetupHeadMesh").GetComponent<SkinnedMeshRenderer>().sharedMesh.uv;
@@ -139,6 +150,10 @@ public class FaceSceneTests
 		Assert.Equal("head_mask3(Clone)", switchHead.maskPlane.renderer.material.mainTexture.name);
 		Assert.Same(switchHead.highlight3, switchHead.highlightPlane.renderer.material.mainTexture);
 		Assert.Equal("Head3(Clone)", switchHead.headOffset.transform.GetChild(switchHead.headOffset.transform.childCount - 1).name);
+
+		Salon.Click("SwitchHead");
+		Assert.Equal("Head1", SharedGameState.Instance.currentHead);
+		Assert.Equal("head_mask(Clone)", switchHead.maskPlane.renderer.material.mainTexture.name);
 	}
 
 	[Fact]

@@ -17,6 +17,10 @@ public class GameSceneTests
 		Assert.Contains(first.length, new[] { 0.6f, 0.4f, 0.8f });
 		Assert.NotEqual(Color.green, first.colorGradient.colorKeys[1].color);
 		Assert.True(((HairImplementation)head.hairs[8]).isBackHair);
+		// The last pair of a strand is as wide as the pair before it.
+		Vector3[] v = head.vertices;
+		int tip = first.offset + first.vertCount - 1;
+		Assert.Equal(Vector3.Distance(v[tip - 3], v[tip - 2]), Vector3.Distance(v[tip - 1], v[tip]), 3);
 
 		SS2Head info = head.GetComponent<SS2Head>();
 		Texture face = SharedGameState.Instance.headTexture;

@@ -97,6 +97,12 @@ public class SalonTests
 		Assert.Equal(Color.black, saved.GetPixel(30, 25));
 		Assert.Equal(1024, booth.photoPlane.renderer.material.mainTexture.width);
 
+		// In photo mode the head takes a second finger as it does with no tool.
+		Head head = Salon.Find<Head>();
+		head.OnFingerDown(new FingerEvent { Finger = FingerGestures.GetFinger(0) });
+		head.OnFingerDown(new FingerEvent { Finger = FingerGestures.GetFinger(1) });
+		head.OnFingerUp(new FingerEvent { Finger = FingerGestures.GetFinger(1) });
+
 		Salon.Tap("CameraButton");
 		Salon.Run("wait 2");
 		Assert.False(booth.photoObject.activeSelf);
