@@ -65,13 +65,7 @@ public class FaceSceneTests
 	public void SavingWritesTheFaceSamplesTheHoodStoresTheOffsetsAndOpensTheGame()
 	{
 		Salon.Start("CreateScene");
-		Texture2D tall = new Texture2D(256, 512);
-		for (int y = 0; y < 512; y++)
-			for (int x = 0; x < 256; x++)
-				tall.SetPixel(x, y, y < 256 ? skin : shade);
-		string path = Path.Combine(Salon.persistent, "tall.png");
-		File.WriteAllBytes(path, tall.EncodeToPNG());
-		Salon.Run("wait 0.1", "send FaceController LoadFaceImage " + path);
+		Salon.Run("wait 0.1", "send FaceController LoadFaceImage " + Salon.Photo("tall.png", 256, 512, skin, shade));
 		CSFaceController face = Salon.Find<CSFaceController>();
 		Vector3 eye = face.pickers[0].transform.localPosition;
 		Salon.Run("touch down " + Screen(eye), "touch move " + Screen(eye + new Vector3(0, 100, 0)), "touch up " + Screen(eye + new Vector3(0, 100, 0)));

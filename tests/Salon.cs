@@ -94,12 +94,18 @@ public static class Salon
 	/// <summary>
 	/// A one-colour PNG photo of size pixels, written under name in the persistent folder.
 	/// </summary>
-	public static string Photo(string name, int size, Color color)
+	public static string Photo(string name, int size, Color color) { return Photo(name, size, size, color, color); }
+
+	/// <summary>
+	/// A PNG photo, below in its lower half and above in its upper half, written under name in the
+	/// persistent folder.
+	/// </summary>
+	public static string Photo(string name, int width, int height, Color below, Color above)
 	{
-		Texture2D photo = new Texture2D(size, size);
-		for (int y = 0; y < size; y++)
-			for (int x = 0; x < size; x++)
-				photo.SetPixel(x, y, color);
+		Texture2D photo = new Texture2D(width, height);
+		for (int y = 0; y < height; y++)
+			for (int x = 0; x < width; x++)
+				photo.SetPixel(x, y, y < height / 2 ? below : above);
 		string path = Path.Combine(persistent, name);
 		File.WriteAllBytes(path, photo.EncodeToPNG());
 		return path;
