@@ -123,57 +123,56 @@ public class Head : TouchReceiver
 	
 	public void AddTools () {
 		GameObject tools = GameObject.Find ("AllTools");
-		// Each tool sits at its SalonTool index. The literal indices for the head assignments must
-		// match those enum values.
+		// Each tool sits at its SalonTool index.
 		this.tools[(int)SalonTool.NoTool] = gameObject.AddComponent<ToolBase>();
 		// Photo mode has no tool of its own; the empty base tool stands in for it.
 		this.tools[(int)SalonTool.Photo] = this.tools[(int)SalonTool.NoTool];
 		
 		this.tools[(int)SalonTool.Comb] = gameObject.AddComponent<ToolComb>();
-		this.tools[1].head = this;
+		this.tools[(int)SalonTool.Comb].head = this;
 		
 		this.tools[(int)SalonTool.Paint] = gameObject.AddComponent<ToolPaint>();
-		this.tools[2].head = this;
+		this.tools[(int)SalonTool.Paint].head = this;
 	
 		this.tools[(int)SalonTool.Grow] = gameObject.AddComponent<ToolGrow>();
-		this.tools[4].head = this;
+		this.tools[(int)SalonTool.Grow].head = this;
 		
 		this.tools[(int)SalonTool.Scissors] = gameObject.AddComponent<ToolScissors>();
-		this.tools[3].head = this;
+		this.tools[(int)SalonTool.Scissors].head = this;
 		
 		this.tools[(int)SalonTool.Curl] = gameObject.AddComponent<ToolCurl>();
-		this.tools[5].head = this;
+		this.tools[(int)SalonTool.Curl].head = this;
 		
 		this.tools[(int)SalonTool.Shave] = gameObject.AddComponent<ToolShave>();
-		this.tools[6].head = this;
+		this.tools[(int)SalonTool.Shave].head = this;
 		
 		// The colour wheel is an existing component on AllTools, not one added here.
 		this.tools[(int)SalonTool.ColorWheel] = tools.GetComponent<ColorWheel> ();
-		this.tools[8].head = this;
+		this.tools[(int)SalonTool.ColorWheel].head = this;
 		
 		this.tools[(int)SalonTool.Razor] = gameObject.AddComponent<ToolRazor>();
-		this.tools[7].head = this;
+		this.tools[(int)SalonTool.Razor].head = this;
 		
 		this.tools[(int)SalonTool.Frizz] = gameObject.AddComponent<ToolFrizz>();
-		this.tools[9].head = this;
+		this.tools[(int)SalonTool.Frizz].head = this;
 		
 		this.tools[(int)SalonTool.Straighten] = gameObject.AddComponent<ToolStraighten>();
-		this.tools[10].head = this;
+		this.tools[(int)SalonTool.Straighten].head = this;
 		
 		this.tools[(int)SalonTool.Shower] = gameObject.AddComponent<ToolShower>();
-		this.tools[11].head = this;
+		this.tools[(int)SalonTool.Shower].head = this;
 		
 		this.tools[(int)SalonTool.Blowdry] = gameObject.AddComponent<ToolBlowdry>();
-		this.tools[12].head = this;
+		this.tools[(int)SalonTool.Blowdry].head = this;
 		
 		this.tools[(int)SalonTool.Accessory] = gameObject.AddComponent<ToolAccessory>();
-		this.tools[13].head = this;
+		this.tools[(int)SalonTool.Accessory].head = this;
 		
 		this.tools[(int)SalonTool.Shampoo] = gameObject.AddComponent<ToolShampoo>();
-		this.tools[15].head = this;
+		this.tools[(int)SalonTool.Shampoo].head = this;
 		
 		this.tools[(int)SalonTool.TShirt] = gameObject.AddComponent<ToolTShirtColor>();
-		this.tools[16].head = this;
+		this.tools[(int)SalonTool.TShirt].head = this;
 		
 		GameObject handler = gameObject.transform.GetChild(0).gameObject;
 		handler.AddComponent<GSNodeAnimationController>();
