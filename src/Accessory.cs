@@ -66,11 +66,11 @@ public class Accessory : MonoBehaviour
     }
 
     /// <summary>
-    /// Angle in degrees of the segment from vertex positionIndex-1 to positionIndex; -57.295776 is
-    /// minus the degrees in one radian. It needs positionIndex &gt;= 1.
+    /// Angle in degrees of the segment from vertex positionIndex-1 to positionIndex, measured
+    /// clockwise. It needs positionIndex &gt;= 1.
     /// </summary>
     private float hairAngle(){
-        return -57.295776f * Mathf.Atan2( hair.head.vertices[positionIndex].y - hair.head.vertices[positionIndex-1].y,  hair.head.vertices[positionIndex].x - hair.head.vertices[positionIndex-1].x);
+        return -Mathf.Rad2Deg * Mathf.Atan2( hair.head.vertices[positionIndex].y - hair.head.vertices[positionIndex-1].y,  hair.head.vertices[positionIndex].x - hair.head.vertices[positionIndex-1].x);
     }
 
     public void DidPlaceAccessory()

@@ -4,7 +4,7 @@ public class GSHeadAnimation : GSNodeAnimation
 {	
 	private bool touched = false;
 	public Vector2 rotationFactors = Vector2.one;
-	private Quaternion localRotation = Quaternion.Euler(0, 0, 0);
+	private Quaternion localRotation = Quaternion.identity;
 	public float factor = 15;
 	public Vector3 offset = Vector3.zero;
 	
@@ -36,7 +36,7 @@ public class GSHeadAnimation : GSNodeAnimation
 	{
 		if (!touched)
 		{
-			localRotation = Quaternion.Lerp(localRotation, Quaternion.Euler(0, 0, 0), Time.deltaTime * responsiveness);
+			localRotation = Quaternion.Lerp(localRotation, Quaternion.identity, Time.deltaTime * responsiveness);
 		}
 		
 		touched = false;

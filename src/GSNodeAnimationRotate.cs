@@ -5,7 +5,7 @@ public class GSNodeAnimationRotate : GSNodeAnimation
 	private bool touched = false;
 	public float maxRotation = 90;
 	public Vector2 rotationFactors = Vector2.one;
-	private Quaternion localRotation = Quaternion.Euler(0, 0, 0);
+	private Quaternion localRotation = Quaternion.identity;
 	
 	public override void UpdateFingerPosition(Vector2 position, Vector3 worldPos) 
 	{		
@@ -28,7 +28,7 @@ public class GSNodeAnimationRotate : GSNodeAnimation
 	{
 		if (!touched)
 		{
-			localRotation = Quaternion.Lerp(localRotation, Quaternion.Euler(0, 0, 0), Time.smoothDeltaTime * responsiveness);
+			localRotation = Quaternion.Lerp(localRotation, Quaternion.identity, Time.smoothDeltaTime * responsiveness);
 		}
 		
 		touched = false;

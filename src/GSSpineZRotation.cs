@@ -3,7 +3,7 @@ using UnityEngine;
 public class GSSpineZRotation : GSNodeAnimation 
 {	
 	private bool touched = false;
-	private Quaternion localRotation = Quaternion.Euler(0, 0, 0);
+	private Quaternion localRotation = Quaternion.identity;
 	public float factor = 15;
 	
 	public override void UpdateFingerPosition(Vector2 position, Vector3 worldPos) 
@@ -20,7 +20,7 @@ public class GSSpineZRotation : GSNodeAnimation
 		if (!touched)
 		{
 			// With no input this frame, the rotation eases back to identity.
-			localRotation = Quaternion.Lerp(localRotation, Quaternion.Euler(0, 0, 0), Time.deltaTime * responsiveness);
+			localRotation = Quaternion.Lerp(localRotation, Quaternion.identity, Time.deltaTime * responsiveness);
 		}
 		
 		touched = false;

@@ -175,7 +175,7 @@ public class NewHairBase : MonoBehaviour {
 		if (razored) {
 			for (int i=0;i<vertCount/2;i++) {
 				// Razored hair samples one texel at UV 0,0.
-				head.uvs[i*2+offset] = head.uvs[i*2+offset+1] = new Vector2(0,0);
+				head.uvs[i*2+offset] = head.uvs[i*2+offset+1] = Vector2.zero;
 			}
 		} else {
 			const float frameWidth = 1.0f/32.0f;

@@ -75,7 +75,7 @@ public class PhotoBoothCamera : MonoBehaviour
 		fadePlane.SetActive(true);
 		// An opaque white plane gives the flash. FadeToColor later eases it to half-transparent
 		// black over 2 s.
-		fadePlane.renderer.material.color = new Color(1, 1, 1, 1);
+		fadePlane.renderer.material.color = Color.white;
 		fadePlane.renderer.material.SetFloat("_Alpha", 1);
 		GSOKButton.Instance.Hide();
 		
@@ -180,7 +180,7 @@ public class PhotoBoothCamera : MonoBehaviour
 		yield return new WaitForEndOfFrame();
 		
 		photoObject.animation.Play("PhotoExit");
-		StartCoroutine(FadeToColor(new Color(0, 0, 0, 0), 1));
+		StartCoroutine(FadeToColor(Color.clear, 1));
 		
 		// Waits for both the exit animation and the fade so the texture is not destroyed while
 		// still visible.

@@ -68,7 +68,7 @@ public class SS2SwitchHead : MonoBehaviour {
 
 		currentHead.transform.parent = headOffset.transform;
 		currentHead.transform.localPosition = Vector3.zero;
-		currentHead.transform.localRotation = Quaternion.Euler (0, 0, 0);
+		currentHead.transform.localRotation = Quaternion.identity;
 
 
 		UpdateMaskTexture ();

@@ -31,7 +31,7 @@ public class SSHeadHolder : MonoBehaviour
 		// Reparented then zeroed so each head sits exactly at the holder's origin.
 		currentHead.transform.parent = transform;
 		currentHead.transform.localPosition = Vector3.zero;
-		currentHead.transform.localRotation = Quaternion.Euler(Vector3.zero);
+		currentHead.transform.localRotation = Quaternion.identity;
 		index ++;
 	}
 }

@@ -217,7 +217,7 @@ public class ShowerHose : MonoBehaviour
 		currentAngle = Mathf.Max(-Mathf.PI*0.9f, currentAngle);
 		angle = currentAngle*0.2f + angle * 0.8f;
 		// Adding 90° maps the segment angle onto the handle's rotation.
-		showerHandle.transform.rotation = Quaternion.Lerp(showerHandle.transform.rotation, Quaternion.Euler(0, 0, 90 + angle*180/Mathf.PI), 8 * Time.smoothDeltaTime);
+		showerHandle.transform.rotation = Quaternion.Lerp(showerHandle.transform.rotation, Quaternion.Euler(0, 0, 90 + angle * Mathf.Rad2Deg), 8 * Time.smoothDeltaTime);
 		
 	}
 	

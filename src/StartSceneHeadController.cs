@@ -78,7 +78,7 @@ public class StartSceneHeadController : MonoBehaviour {
         currentHead = (GameObject)Instantiate(heads[index]);
         currentHead.transform.parent = headOffset.transform;
         currentHead.transform.localPosition = Vector3.zero;
-        currentHead.transform.localRotation = Quaternion.Euler(0,0,0);
+        currentHead.transform.localRotation = Quaternion.identity;
 
         SS2Head head = currentHead.GetComponent<SS2Head>();
         head.headMesh.renderer.material.mainTexture = renderTexture;

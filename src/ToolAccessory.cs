@@ -116,7 +116,7 @@ public class ToolAccessory : ToolBase {
 	}
 
 	IEnumerator InitialRotation() {
-		Quaternion targetRotation = Quaternion.Euler (Vector3.zero);
+		Quaternion targetRotation = Quaternion.identity;
 		// Stops within 1° of upright, or once currentAccessory is cleared.
 		while (currentAccessory && Quaternion.Angle(currentAccessory.transform.rotation, targetRotation) > 1) {
 			currentAccessory.transform.rotation = Quaternion.Lerp (currentAccessory.transform.rotation, targetRotation, Time.deltaTime * 30.0f);

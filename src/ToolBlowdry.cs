@@ -19,7 +19,7 @@ public class ToolBlowdry : ToolBase {
 		particleEffect.transform.position = fingerPosition + Vector3.forward * 0.2f;
 
 		float rot = Mathf.Atan2 (x.y - fingerPosition.y, x.x - fingerPosition.x);
-		particleEffect.transform.rotation = Quaternion.Euler (0,0, -90 + rot *  180 / Mathf.PI); 
+		particleEffect.transform.rotation = Quaternion.Euler (0,0, -90 + rot * Mathf.Rad2Deg); 
 
 		positionOffset.x += (Random.value - 0.5f) * 0.1f;
 		positionOffset.y += (Random.value - 0.5f) * 0.1f;

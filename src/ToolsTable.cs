@@ -153,7 +153,7 @@ public class ToolsTable : TouchReceiver {
 			paginationIndicators[i].color = new Color(1,1,1,0.5f);
 		}
 		// Assumes one indicator per tool group in the same order.
-		paginationIndicators[currentToolGroup].color = new Color(1,1,1,1);
+		paginationIndicators[currentToolGroup].color = Color.white;
 	}
 	
 	Vector3 GetIntersection(Vector3 position) {
