@@ -21,8 +21,7 @@ public class CSKmeansCluster : MonoBehaviour
 
 		foreach(Color color in colors)
 		{
-			Color32 c32 = color;
-			pixelArray.Add(c32);
+			pixelArray.Add(color);
 		}
 		
 		Debug.Log("Added pixels: " + pixelArray.Count);

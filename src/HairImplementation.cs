@@ -35,9 +35,9 @@ public class HairImplementation : NewHairBase {
 	/// </summary>
 	public void UpdateTextureFrame () {
 		if (frizzFactor > curlFactor) {
-			textureFrameIndex = (int)(frizzFactor*(float)(7*9))+63;
+			textureFrameIndex = (int)(frizzFactor*(7*9))+63;
 		} else {
-			textureFrameIndex = (int)(curlFactor*(float)(7*9));
+			textureFrameIndex = (int)(curlFactor*(7*9));
 		}
 		UpdateUVS();
 	}

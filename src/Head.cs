@@ -363,7 +363,7 @@ public class Head : TouchReceiver
 				// The bone weight falls off with the square of the distance along the strand.
 				// Example: vertex 20 of 40 gets weight 1 - 0.25 = 0.75, so tips follow the bone
 				// less.
-				float f = (float)v / (float)verticesPerHair;
+				float f = (float)v / verticesPerHair;
 				f *= f;
 				
 				boneWeights[i].boneIndex0 = hairOffset;

@@ -6,11 +6,11 @@ public class MenuSceneController : MonoBehaviour, ColliderButtonInterface
 {
     public ColliderButton playButton;
     
-	public UnityEngine.GameObject cameraHolder;
+	public GameObject cameraHolder;
 	
-	public UnityEngine.GameObject backButton;
-    public UnityEngine.GameObject forParentsButton;
-    public UnityEngine.GameObject character;
+	public GameObject backButton;
+    public GameObject forParentsButton;
+    public GameObject character;
 	public MenuSceneCameraSelection cameraSelection;
     public AudioSource playButtonSound;
     public AudioSource backButtonSound;

@@ -35,7 +35,7 @@ public class NewHairBase : MonoBehaviour {
 	
 	public void Init () {
 		// A random flip mirrors the texture across the strand for variety.
-		flipped = Random.value > 0.5f ? true : false;
+		flipped = Random.value > 0.5f;
 		ResetControlPoints(1);
 		startPosition = transform.localPosition;
 		
@@ -45,7 +45,7 @@ public class NewHairBase : MonoBehaviour {
 		float t = 0.0f;
 		for (int i=0;i<vertCount;i++) {
 			LagrangeInit(i, t);
-			t += 1.0f / (float)(vertCount);
+			t += 1.0f / vertCount;
 		}
 	}
 	
@@ -66,7 +66,7 @@ public class NewHairBase : MonoBehaviour {
 		for (int i=1;i<5;i++) {
 			// Keys 1 to 4 sit at 0.05, about 0.37, 0.68 and 1.0, so the root colour fills only the
 			// first 5% before blending.
-			alphaKeys[i].time = colorKeys[i].time = (float)rootThreshold/100f + (i-1) * ((1f- 0.05f) / 3f);
+			alphaKeys[i].time = colorKeys[i].time = rootThreshold/100f + (i-1) * ((1f- 0.05f) / 3f);
 		}
 		
 		this.colorGradient.SetKeys(colorKeys, alphaKeys);
@@ -185,7 +185,7 @@ public class NewHairBase : MonoBehaviour {
 			float v = 0;
 			for (int i=0;i<vertCount/2;i++) {
 				// V spans one frame width along the strand in equal steps.
-				v = ((float)i*frameWidth)/(vertCount/2);
+				v = (i*frameWidth)/(vertCount/2);
 				head.uvs[i*2+offset] = head.uvs[i*2+offset+1] = new Vector2(randomFrame, v);
 				
 				if (flipped) {

@@ -37,7 +37,7 @@ public class SS2ColorMatcher : MonoBehaviour {
 		for (int i = 0; i < count; i++) colors[i] = Color.green;
 
 		// Sample positions are in 512-pixel units; a 1024-wide photo gives a multiplier of 2.
-		int resolutionMultiplier = Mathf.RoundToInt((float)mainTexture.width / 512.0f);
+		int resolutionMultiplier = Mathf.RoundToInt(mainTexture.width / 512.0f);
 
 		// Default feature positions as fractions of the image, moved by the user's offsets with x
 		// mirrored.
@@ -45,17 +45,17 @@ public class SS2ColorMatcher : MonoBehaviour {
 		Vector2 leftEyeOffset = new Vector2(0.38f,0.55f);
 		Vector2 rightEyeOffset = new Vector2(0.62f,0.55f);
 
-		Vector2 adjustmentOffset = (Vector2) SharedGameState.Instance.offsetMouth;
+		Vector2 adjustmentOffset = SharedGameState.Instance.offsetMouth;
 		adjustmentOffset.x *= -1.0f;
 		mouthOffset += adjustmentOffset;
 		mouthOffset *= 512.0f * resolutionMultiplier;
 
-		adjustmentOffset = (Vector2) SharedGameState.Instance.offsetLeftEye;
+		adjustmentOffset = SharedGameState.Instance.offsetLeftEye;
 		adjustmentOffset.x *= -1.0f;
 		leftEyeOffset += adjustmentOffset;
 		leftEyeOffset *= 512.0f * resolutionMultiplier;
 
-		adjustmentOffset = (Vector2) SharedGameState.Instance.offsetRightEye;
+		adjustmentOffset = SharedGameState.Instance.offsetRightEye;
 		adjustmentOffset.x *= -1.0f;
 		rightEyeOffset += adjustmentOffset;
 		rightEyeOffset *= 512.0f * resolutionMultiplier;

@@ -10,17 +10,12 @@ public class SSColorCluster
 	private int[] distribution;
 	private int colorCount;
 	
-	public SSColorCluster ()
-	{
-	}
-	
 	public Color32 processColors(Color[] colors)
 	{
 		List<Color32> pixels = new List<Color32>();
 		foreach (Color color in colors)
 		{
-			Color32 color32 = color;
-			pixels.Add(color32);
+			pixels.Add(color);
 		}
 		
 		Dictionary<Color32,List<Color32>> clusters = new Dictionary<Color32,List<Color32>>();
@@ -112,9 +107,9 @@ public class SSColorCluster
 			int count = 0;
 			foreach (Color32 clusterColor in pair.Value)
 			{
-				r += (int) clusterColor.r;
-				g += (int) clusterColor.g;
-				b += (int) clusterColor.b;
+				r += clusterColor.r;
+				g += clusterColor.g;
+				b += clusterColor.b;
 				count++;
 			}
 			

@@ -77,7 +77,7 @@ public class SSFaceController : MonoBehaviour
 		
 		// Moves by the finger's frame delta, so the marker keeps its offset from the finger
 		// instead of jumping under it.
-		Vector3 deltaPosition = (Vector3) (newPosition - previousPosition);
+		Vector3 deltaPosition = newPosition - previousPosition;
 		draggedGameObject.transform.localPosition += deltaPosition;
 	}
 }

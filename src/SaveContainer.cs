@@ -64,10 +64,10 @@ public class SaveContainer
 			info.name = hair.gameObject.name;
 			// Only keys 1 to 4 are stored. Key 0 and any key after 4 keep whatever the loaded hair
 			// already has.
-			info.color1 = (Color32)hair.colorGradient.colorKeys[1].color;
-			info.color2 = (Color32)hair.colorGradient.colorKeys[2].color;
-			info.color3 = (Color32)hair.colorGradient.colorKeys[3].color;
-			info.color4 = (Color32)hair.colorGradient.colorKeys[4].color;
+			info.color1 = hair.colorGradient.colorKeys[1].color;
+			info.color2 = hair.colorGradient.colorKeys[2].color;
+			info.color3 = hair.colorGradient.colorKeys[3].color;
+			info.color4 = hair.colorGradient.colorKeys[4].color;
 			info.length = hair.length;
 			info.frizzFactor = hair.frizzFactor;
 			info.curlFactor = hair.curlFactor;
@@ -145,7 +145,6 @@ public class SaveContainer
 		using (stream)
 		{
 			SaveContainer container = ser.Deserialize(stream) as SaveContainer;
-			int index = 0;
 			foreach (HairInfo info in container.hairInfos)
 			{
 				GameObject hairGent = GameObjectUtilities.FindChildWithName(parent, info.name);
@@ -179,7 +178,6 @@ public class SaveContainer
 				hair.LimitLength();
 				hair.UpdateTextureFrame();
 				hair.UpdateUVS();
-				index++;
 			}
 		}
 	}

@@ -17,7 +17,7 @@ public class Screenshot : MonoBehaviour
         // encode the given image as a PNG
         byte[] bytes = texture.EncodeToPNG();
 
-        System.IO.File.WriteAllBytes(iconPath, bytes);
+        File.WriteAllBytes(iconPath, bytes);
 
 		#if UNITY_ANDROID && !UNITY_EDITOR
 		
@@ -52,7 +52,7 @@ public class Screenshot : MonoBehaviour
         byte[] bytes = cameraImage.EncodeToPNG();
         Destroy(cameraImage);
 
-        System.IO.File.WriteAllBytes(iconPath, bytes);
+        File.WriteAllBytes(iconPath, bytes);
 
 		#if UNITY_ANDROID && !UNITY_EDITOR
 		

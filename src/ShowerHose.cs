@@ -131,7 +131,7 @@ public class ShowerHose : MonoBehaviour
 	void UpdateControlPoints(float dt) {
 		if (isDragging) {
 			// While dragging, point 0 is pinned to the attachment in this object's local space.
-			controlPoints[0] = (Vector2)transform.InverseTransformPoint(hoseAttachment.transform.position);
+			controlPoints[0] = transform.InverseTransformPoint(hoseAttachment.transform.position);
 		}
 		
 		//temporary variable to store new position while updating
@@ -192,7 +192,7 @@ public class ShowerHose : MonoBehaviour
 			// transform.
 			transform.position = hoseAttachment.transform.TransformPoint(this.controlPoints[0]);
 		} else {
-			this.controlPoints[0] = (Vector2)transform.InverseTransformPoint(hoseAttachment.transform.position);
+			this.controlPoints[0] = transform.InverseTransformPoint(hoseAttachment.transform.position);
 		}
 		
 		Vector3 pos = startPosition;

@@ -79,8 +79,7 @@ public class StartSceneStep1 : MonoBehaviour {
                 }
 
             } else if (counter == 3) {
-                int mouthIndex = Convert.ToInt32(line);
-                SharedGameState.Instance.mouthIndex = mouthIndex;
+                SharedGameState.Instance.mouthIndex = Convert.ToInt32(line);
             }
 
             counter++;

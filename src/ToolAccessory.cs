@@ -53,7 +53,7 @@ public class ToolAccessory : ToolBase {
 	{
 		// Pinch scale and rotation are measured against these values, captured when the second
 		// finger lands.
-		fingerDistance = Vector3.Distance (firstPosition, secondPosition);;
+		fingerDistance = Vector3.Distance (firstPosition, secondPosition);
 		if (currentAccessory != null) {
 			initialScale = currentAccessory.transform.localScale.x;
 			initialRotation = currentAccessory.transform.rotation;
@@ -165,7 +165,7 @@ public class ToolAccessory : ToolBase {
 	
 	void PlayPickup() {
 		// The integer upper bound is exclusive, so this picks 1 or 2.
-		int sound = UnityEngine.Random.Range(1, 3);
+		int sound = Random.Range(1, 3);
 		SoundManager.Instance.PlayClip ("accessory_action"+sound);
 	}
 
