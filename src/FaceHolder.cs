@@ -11,9 +11,9 @@ public class FaceHolder : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-		GameObject gent = (GameObject) Instantiate(Resources.Load("Picker", typeof(GameObject)));
+		GameObject pickerObject = (GameObject) Instantiate(Resources.Load("Picker", typeof(GameObject)));
 		
-		picker = gent.GetComponent<Picker>();
+		picker = pickerObject.GetComponent<Picker>();
 		// The picker shows the face material scaled to 0.05, which is a 5% window of the texture.
 		picker.plane.renderer.material = facePlane.renderer.material;
 		picker.plane.renderer.material.mainTextureScale = Vector2.one * 0.05f;

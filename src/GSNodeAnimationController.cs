@@ -48,10 +48,10 @@ public class GSNodeAnimationController : MonoBehaviour
 		nodeAnimations.Add(gsposFace);
 		
 		GameObject spine = GameObjectUtilities.FindChildWithName(gameObject, "spine");
-		GSNodeAnimationRotate gsRoatateSpine = spine.AddComponent<GSNodeAnimationRotate>();
-		gsRoatateSpine.rotationFactors = new Vector2(-0.03f, 0);
-		gsRoatateSpine.responsiveness = 0.5f;
-		nodeAnimations.Add(gsRoatateSpine);
+		GSNodeAnimationRotate gsRotateSpine = spine.AddComponent<GSNodeAnimationRotate>();
+		gsRotateSpine.rotationFactors = new Vector2(-0.03f, 0);
+		gsRotateSpine.responsiveness = 0.5f;
+		nodeAnimations.Add(gsRotateSpine);
 	
 		GSPositionAnimation gsPosSpine = spine.AddComponent<GSPositionAnimation>();
 		gsPosSpine.factors = new Vector3(-0.015f, 0, 0);

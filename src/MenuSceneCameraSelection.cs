@@ -21,9 +21,9 @@ public class MenuSceneCameraSelection : MonoBehaviour
     {
         using (AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         using (AndroidJavaObject viewActivity = unity.GetStatic<AndroidJavaObject>("currentActivity"))
-        using (AndroidJavaClass jcls_Url = new AndroidJavaClass("com.draletra.hairsalonme.plugins.CameraLauncher"))
+        using (AndroidJavaClass cameraLauncher = new AndroidJavaClass("com.draletra.hairsalonme.plugins.CameraLauncher"))
         {
-            jcls_Url.CallStatic("LaunchCamera", viewActivity, callbackName);
+            cameraLauncher.CallStatic("LaunchCamera", viewActivity, callbackName);
         }
     }
 
@@ -31,9 +31,9 @@ public class MenuSceneCameraSelection : MonoBehaviour
     {
         using (AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         using (AndroidJavaObject viewActivity = unity.GetStatic<AndroidJavaObject>("currentActivity"))
-        using (AndroidJavaClass jcls_Url = new AndroidJavaClass("com.draletra.hairsalonme.plugins.PhotoPicker"))
+        using (AndroidJavaClass photoPicker = new AndroidJavaClass("com.draletra.hairsalonme.plugins.PhotoPicker"))
         {
-            jcls_Url.CallStatic("PickPhoto", viewActivity, callbackName);
+            photoPicker.CallStatic("PickPhoto", viewActivity, callbackName);
         }
     }
 

@@ -53,12 +53,12 @@ public class MenuSceneController : MonoBehaviour, ColliderButtonInterface
             
             // Settings registration and launch counting only happen on the normal first display of
             // the menu.
-            AndroidSettings.ToggleSetting setting = new AndroidSettings.ToggleSetting("For Parents", true);
-            AndroidSettings.RegisterSetting(setting);
-            AndroidSettings.ToggleSetting setting2 = new AndroidSettings.ToggleSetting("Salon Photo Booth", true);
-            AndroidSettings.RegisterSetting(setting2);
-            AndroidSettings.ToggleSetting setting3 = new AndroidSettings.ToggleSetting("Photos from camera", true);
-            AndroidSettings.RegisterSetting(setting3);
+            AndroidSettings.ToggleSetting forParentsSetting = new AndroidSettings.ToggleSetting("For Parents", true);
+            AndroidSettings.RegisterSetting(forParentsSetting);
+            AndroidSettings.ToggleSetting photoBoothSetting = new AndroidSettings.ToggleSetting("Salon Photo Booth", true);
+            AndroidSettings.RegisterSetting(photoBoothSetting);
+            AndroidSettings.ToggleSetting cameraPhotosSetting = new AndroidSettings.ToggleSetting("Photos from camera", true);
+            AndroidSettings.RegisterSetting(cameraPhotosSetting);
 
             // The event records the launch count before it is incremented, so the first launch is
             // reported as 0.

@@ -114,11 +114,11 @@ public class PhotoBoothCamera : MonoBehaviour
 		saveTexture = new Texture2D(renderTexture.width, renderTexture.height, TextureFormat.RGB24, false);
 		saveTexture.ReadPixels(new Rect(0, 0, renderTexture.width, renderTexture.height), 0, 0);
 		RenderTexture.active = null;
-		// left and right are the x and y of the logo's lower-left pixel, 20 px in from the
+		// left and bottom are the x and y of the logo's lower-left pixel, 20 px in from the
 		// bottom-right corner. On a 1024 photo with a 200-wide logo, x starts at 804. The logo
 		// must fit inside the photo with that margin.
 		int left = saveTexture.width - logoWidth - 20;
-		int right = 20;
+		int bottom = 20;
 		for (int i = 0; i < logoWidth; i++)
 		{
 			for (int j = 0; j < logoHeight; j++)
@@ -126,10 +126,10 @@ public class PhotoBoothCamera : MonoBehaviour
 				// GetPixels is row-major from the bottom row, so column i of row j is at
 				// j*logoWidth+i.
 				Color logoColor = logoColors[j * logoWidth + i];
-				Color savedColor = saveTexture.GetPixel(left + i, right + j);
+				Color savedColor = saveTexture.GetPixel(left + i, bottom + j);
 				// Alpha blend: with a=0.25 the pixel is a quarter logo and three quarters photo.
 				// The blended alpha is dropped because the texture is RGB24.
-				saveTexture.SetPixel(left + i, right + j, (logoColor * logoColor.a) + savedColor * (1 - logoColor.a));
+				saveTexture.SetPixel(left + i, bottom + j, (logoColor * logoColor.a) + savedColor * (1 - logoColor.a));
 			}
 		}
 		// One Apply after all SetPixel calls uploads the blended image.

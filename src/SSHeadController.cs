@@ -31,11 +31,11 @@ public class SSHeadController : MonoBehaviour
 				rightEyeOffset /= 512.0f;
 				mouthOffset /= 512.0f;
 				
-				float offSetMultiplier = 1.2f;
+				float offsetMultiplier = 1.2f;
 				
-				leftEyeOffset *= offSetMultiplier;
-				rightEyeOffset *= offSetMultiplier;
-				mouthOffset *= offSetMultiplier;
+				leftEyeOffset *= offsetMultiplier;
+				rightEyeOffset *= offsetMultiplier;
+				mouthOffset *= offsetMultiplier;
 				
 				// Eye x is flipped for the mirrored head; the mouth keeps its sign.
 				rightEyeOffset.x *= -1.0f;

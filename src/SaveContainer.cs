@@ -147,13 +147,13 @@ public class SaveContainer
 			SaveContainer container = ser.Deserialize(stream) as SaveContainer;
 			foreach (HairInfo info in container.hairInfos)
 			{
-				GameObject hairGent = GameObjectUtilities.FindChildWithName(parent, info.name);
-				if (hairGent == null)
+				GameObject hairObject = GameObjectUtilities.FindChildWithName(parent, info.name);
+				if (hairObject == null)
 				{
 					continue;
 				}
 				
-				HairImplementation hair = hairGent.GetComponent<HairImplementation>();
+				HairImplementation hair = hairObject.GetComponent<HairImplementation>();
 				hair.controlPoints = info.controlPoints;
 				
 				// Gradient.colorKeys returns a copy, so the edited array must be assigned back or

@@ -63,8 +63,8 @@ public class TBNativeBinding
         AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject viewActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
 
-        AndroidJavaClass jcls_Url = new AndroidJavaClass("com.draletra.plugin.AppRater");
-        jcls_Url.CallStatic("ShowDialog", viewActivity,days,reminddays);
+        AndroidJavaClass appRater = new AndroidJavaClass("com.draletra.plugin.AppRater");
+        appRater.CallStatic("ShowDialog", viewActivity,days,reminddays);
 
 	}
 	

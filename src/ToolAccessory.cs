@@ -341,37 +341,37 @@ public class ToolAccessory : ToolBase {
 		// covers 72% of the width.
 		size *= 0.36f;
 
-		Vector3 rtlc = center + new Vector3 (size.x, size.y, 0);
-		Vector3 ltlc = center + new Vector3 (-size.x, size.y, 0);
-		Vector3 lblc = center + new Vector3 (-size.x, -size.y, 0);
+		Vector3 topRight = center + new Vector3 (size.x, size.y, 0);
+		Vector3 topLeft = center + new Vector3 (-size.x, size.y, 0);
+		Vector3 bottomLeft = center + new Vector3 (-size.x, -size.y, 0);
 		
-		Vector3 rblc = center + new Vector3 (size.x, -size.y, 0);
+		Vector3 bottomRight = center + new Vector3 (size.x, -size.y, 0);
 	
-		rtlc = a.transform.TransformPoint (rtlc);
-		ltlc = a.transform.TransformPoint (ltlc);
-		lblc = a.transform.TransformPoint (lblc);
-		rblc = a.transform.TransformPoint (rblc);
+		topRight = a.transform.TransformPoint (topRight);
+		topLeft = a.transform.TransformPoint (topLeft);
+		bottomLeft = a.transform.TransformPoint (bottomLeft);
+		bottomRight = a.transform.TransformPoint (bottomRight);
 	
 		Vector3 hitPos = targetCollider.transform.position;
-		rtlc.z = ltlc.z = lblc.z = rblc.z = hitPos.z;
+		topRight.z = topLeft.z = bottomLeft.z = bottomRight.z = hitPos.z;
 
 		// Each diagonal is cast both ways, because a ray that starts inside a collider does not
 		// report it.
-		if (RaycastFromTo (rtlc, lblc, targetCollider) || 
-		    RaycastFromTo (lblc, rtlc, targetCollider) ||
-		    RaycastFromTo (ltlc, rblc, targetCollider) || 
-		    RaycastFromTo (rblc, ltlc, targetCollider)) {
+		if (RaycastFromTo (topRight, bottomLeft, targetCollider) || 
+		    RaycastFromTo (bottomLeft, topRight, targetCollider) ||
+		    RaycastFromTo (topLeft, bottomRight, targetCollider) || 
+		    RaycastFromTo (bottomRight, topLeft, targetCollider)) {
 			return true;
 		}
 		
 		// Second test: from the camera's z, straight along Vector3.back for up to 20 units at each
 		// corner.
-		rtlc.z = ltlc.z = lblc.z = rblc.z = Camera.main.transform.position.z;
+		topRight.z = topLeft.z = bottomLeft.z = bottomRight.z = Camera.main.transform.position.z;
 
-		if (RayCast (rtlc, Vector3.back, targetCollider) ||
-		    RayCast (ltlc, Vector3.back, targetCollider) ||
-		    RayCast (lblc, Vector3.back, targetCollider) ||
-		    RayCast (rblc, Vector3.back, targetCollider)) {
+		if (RayCast (topRight, Vector3.back, targetCollider) ||
+		    RayCast (topLeft, Vector3.back, targetCollider) ||
+		    RayCast (bottomLeft, Vector3.back, targetCollider) ||
+		    RayCast (bottomRight, Vector3.back, targetCollider)) {
 			return true;
 		}
 

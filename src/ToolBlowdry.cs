@@ -15,10 +15,10 @@ public class ToolBlowdry : ToolBase {
 	public override void Action (Vector3 fingerPosition, Vector3 previousFingerPosition, Vector3 secondFingerPosition, Vector3 previousSecondPosition, bool hasSecondFinger)
 	{
 		// Aims at one unit above the head mesh, shifted by a wandering jitter.
-		Vector3 x = head.meshRenderer.transform.position + Vector3.up + positionOffset;
+		Vector3 aimPoint = head.meshRenderer.transform.position + Vector3.up + positionOffset;
 		particleEffect.transform.position = fingerPosition + Vector3.forward * 0.2f;
 
-		float rot = Mathf.Atan2 (x.y - fingerPosition.y, x.x - fingerPosition.x);
+		float rot = Mathf.Atan2 (aimPoint.y - fingerPosition.y, aimPoint.x - fingerPosition.x);
 		particleEffect.transform.rotation = Quaternion.Euler (0,0, -90 + rot * Mathf.Rad2Deg); 
 
 		positionOffset.x += (Random.value - 0.5f) * 0.1f;

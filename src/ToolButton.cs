@@ -20,12 +20,12 @@ public class ToolButton : MonoBehaviour
 	/// </summary>
 	void OnEnable()
 	{
-		SharedGameState.Instance.ChangedActiveTool += HandlechangedActiveTool;
+		SharedGameState.Instance.ChangedActiveTool += HandleChangedActiveTool;
 	}
 	
 	void OnDisable()
 	{
-		SharedGameState.Instance.ChangedActiveTool -= HandlechangedActiveTool;
+		SharedGameState.Instance.ChangedActiveTool -= HandleChangedActiveTool;
 	}
 	
 	void Start()
@@ -47,7 +47,7 @@ public class ToolButton : MonoBehaviour
 		return true;	
 	}
 	
-	public virtual void HandlechangedActiveTool(SalonTool tool)
+	public virtual void HandleChangedActiveTool(SalonTool tool)
 	{
 		// The argument is treated as the tool being left: a match plays Unselect. Otherwise, the
 		// button whose tool is now current plays Select, if it accepts the change.

@@ -99,7 +99,7 @@ public class ToolButtonColorWheel : ToolButton {
 	/// <summary>
 	/// This empty override keeps the base Select/Unselect animations from running.
 	/// </summary>
-	public override void HandlechangedActiveTool(SalonTool tool)
+	public override void HandleChangedActiveTool(SalonTool tool)
 	{
 	}
 	
