@@ -65,11 +65,9 @@ public class HairCutoff : MonoBehaviour {
 		yield return new WaitForEndOfFrame();
 		
 		particle.gameObject.transform.position = cutPosition;
-		ParticleSystem pSystem = particle.GetComponent<ParticleSystem>();
+		particle.startColor = color;
 		
-		pSystem.startColor = color;
-		
-		pSystem.Play ();
+		particle.Play ();
 	}
 	
 	IEnumerator DestroyMe (float delay) {
