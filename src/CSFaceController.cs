@@ -150,7 +150,7 @@ public class CSFaceController : MonoBehaviour {
 	/// Samples a strip of 90 pixels going right from (startx, starty), or going up when horizontal
 	/// is false, and returns the dominant colour found by k-means. vertexIndex is not used.
 	/// </summary>
-	Color SetMeshColor(int vertexIndex, int startx, int starty, bool horizontal){
+	Color SampleStripColor(int vertexIndex, int startx, int starty, bool horizontal){
 
 		
 		// A fresh CSKmeansCluster is added for each sample, so outputColors and distribution from
@@ -201,19 +201,19 @@ public class CSFaceController : MonoBehaviour {
 		rightEyeOffset *= 1.4f;
 		leftEyeOffset *= 1.4f;
 
-		colors[4] = SetMeshColor(0, (int) (horMid - 90f*scale), (int) (100f*scale), false);
+		colors[4] = SampleStripColor(0, (int) (horMid - 90f*scale), (int) (100f*scale), false);
 		colors[6] = colors[7] = colors[5] = colors[4];
-		colors[1] = SetMeshColor(0, (int) (horMid + 90f*scale), (int) (100f*scale), false);
+		colors[1] = SampleStripColor(0, (int) (horMid + 90f*scale), (int) (100f*scale), false);
 		colors[3] = colors[2] = colors[0] = colors[1];
 
-		colors[10] = SetMeshColor(0, (int) (horMid - 96f*scale), (int) (170f*scale + leftEyeOffset.y*scale), false);
+		colors[10] = SampleStripColor(0, (int) (horMid - 96f*scale), (int) (170f*scale + leftEyeOffset.y*scale), false);
 		colors[11] = colors[10];
-		colors[8] = SetMeshColor(0, (int) (horMid + 96f*scale), (int) (170f*scale + rightEyeOffset.y*scale), false);
+		colors[8] = SampleStripColor(0, (int) (horMid + 96f*scale), (int) (170f*scale + rightEyeOffset.y*scale), false);
 		colors[9] = colors[8];
 
-		colors[15] = SetMeshColor(0, (int) (horMid - 135f*scale), (int) (verMid + 100f*scale + leftEyeOffset.y*scale), true);
+		colors[15] = SampleStripColor(0, (int) (horMid - 135f*scale), (int) (verMid + 100f*scale + leftEyeOffset.y*scale), true);
 		colors[14] = colors[19] = colors[18] = colors[15];
-		colors[12] = SetMeshColor(0, (int) (horMid + 45f*scale), (int) (verMid + 100f*scale + rightEyeOffset.y*scale), true);
+		colors[12] = SampleStripColor(0, (int) (horMid + 45f*scale), (int) (verMid + 100f*scale + rightEyeOffset.y*scale), true);
 		colors[16] = colors[17] = colors[13] = colors[12];
 
 		// Assigning to sharedMesh changes the mesh asset that every user of it shares.
